@@ -1,0 +1,73 @@
+[System.Serializable]
+public class Explosion : UnityEngine.MonoBehaviour {
+    public float explosionRadius;
+    public float explosionPower;
+    public float explosionDamage;
+    public float explosionTimeout;
+    public Explosion() {
+        explosionRadius = (float)5;
+        explosionPower = (float)10;
+        explosionDamage = (float)150;
+        explosionTimeout = (float)2;
+    }
+    /// <summary>
+    /// Runs once on spawn: damages everything in the sphere, waits briefly, pushes rigidbodies,
+    /// then schedules its own removal.
+    /// </summary>
+    public virtual System.Collections.IEnumerator Start() {
+        UnityEngine.Vector3 explosionPosition;
+        UnityEngine.Collider[] colliders;
+        explosionPosition = ((UnityEngine.Component)this).transform.position;
+        Notif.getInstance().Dispatch(this, ApplicationModel.ON_EXPLOSION_HAPPEN);
+        colliders = UnityEngine.Physics.OverlapSphere(explosionPosition, explosionRadius);
+        foreach (UnityEngine.Collider hitCollider in colliders) {
+            // Colliders named "HeadCollider" are skipped and take no damage from the blast.
+            if (((UnityEngine.Object)hitCollider).name == "HeadCollider") {
+                continue;
+            }
+            UnityEngine.Vector3 closestPoint;
+            float distance;
+            float hitPoints;
+            closestPoint = hitCollider.ClosestPointOnBounds(explosionPosition);
+            distance = UnityEngine.Vector3.Distance(closestPoint, explosionPosition);
+            // Damage falls off linearly with distance to the nearest bounds point. With radius 5
+            // and damage 150, a collider 2 units away takes (1 - 0.4) * 150 = 90, and one at or
+            // beyond the radius takes 0.
+            hitPoints = 1 - ((float)UnityEngine.Mathf.Clamp01(distance / explosionRadius));
+            hitPoints *= explosionDamage;
+            if (((UnityEngine.Component)hitCollider).gameObject.tag == "Explodable") {
+                ((UnityEngine.Component)((UnityEngine.Component)hitCollider).collider).BroadcastMessage("OnDamage", hitPoints);
+            } else if (((UnityEngine.Component)hitCollider).tag == "Player") {
+                Notif.getInstance().Dispatch(this, ApplicationModel.ON_PLAYER_DAMAGED, hitPoints);
+            }
+            // Zombies are damaged through their ZombieInterface component rather than by a
+            // message.
+            if (((UnityEngine.Component)hitCollider).tag == "Zombie") {
+                ZombieInterface zombie;
+                zombie = (ZombieInterface)((UnityEngine.Component)hitCollider).GetComponent(typeof(ZombieInterface));
+                zombie.OnExplosionHit(hitPoints);
+            }
+        }
+        // The sphere is queried again after this wait, so the push reaches whatever overlaps it at
+        // that moment, not the list used for damage.
+        yield return new UnityEngine.WaitForSeconds(0.05f);
+        colliders = UnityEngine.Physics.OverlapSphere(explosionPosition, explosionRadius);
+        foreach (UnityEngine.Collider pushedCollider in colliders) {
+            // Zombie-tagged bodies are never pushed; they only take the damage above.
+            if ((bool)((UnityEngine.Object)((UnityEngine.Component)pushedCollider).rigidbody) && ((UnityEngine.Component)pushedCollider).tag != "Zombie") {
+                ((UnityEngine.Component)pushedCollider).rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, 3);
+            }
+        }
+        if ((bool)((UnityEngine.Object)((UnityEngine.Component)this).particleEmitter))
+        {
+            ((UnityEngine.Component)this).particleEmitter.emit = true;
+            yield return new UnityEngine.WaitForSeconds(0.5f);
+            ((UnityEngine.Component)this).particleEmitter.emit = false;
+        }
+        // Removal is delayed by explosionTimeout seconds, counted after the 0.5 s emission when an
+        // emitter is present.
+        UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject, explosionTimeout);
+    }
+    public virtual void Main() {
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.SerializableAttribute]
+public class MyJoystickModel : MonoBehaviour
+{
+	[System.NonSerializedAttribute]
+	private static int index  =  0;
+	
+	public  static int Register (  )	{
+		int index1;
+		
+		// Returns the current counter, then advances it; the first call gives 0.
+		index =( index1=index)+1;
+		
+		return index1;
+	}
+
+	[System.NonSerializedAttribute]
+	public static Rect[] deadRects = new Rect[10];
+}
