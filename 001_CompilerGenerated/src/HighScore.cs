@@ -1,0 +1,80 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Talks to the score server. The tables it fetches go into output as the server sends them:
+/// columns separated by '|' (rank, username, kills, headshots, points), each column's rows
+/// separated by new lines.
+/// </summary>
+[System.Serializable]
+public class HighScore
+{
+    public static string output = string.Empty;
+
+    /// <summary>The score server's address, ending with '/'.</summary>
+    public static string url = "http://localhost:8080/";
+
+    /// <summary>
+    /// Posts one game's figures for a level.
+    /// </summary>
+    public static IEnumerator PostScores(string username, int kills, int headshots, int points, int levelId)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("username", username);
+        form.AddField("kills", kills);
+        form.AddField("headshots", headshots);
+        form.AddField("points", points);
+        form.AddField("level", levelId);
+        WWW www = new WWW(url + "scores", form);
+        yield return www;
+        LogError(www);
+    }
+
+    /// <summary>
+    /// Posts a player's lifetime totals.
+    /// </summary>
+    public static IEnumerator PostUser(string username, int totalKills, int totalHeadshots, int totalPoints)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("username", username);
+        form.AddField("kills", totalKills);
+        form.AddField("headshots", totalHeadshots);
+        form.AddField("points", totalPoints);
+        WWW www = new WWW(url + "users", form);
+        yield return www;
+        LogError(www);
+    }
+
+    /// <summary>
+    /// Fetches a level's scores table into output.
+    /// </summary>
+    public static IEnumerator GetScores(int levelId)
+    {
+        WWW www = new WWW(url + "scores?level=" + levelId);
+        yield return www;
+        if (!LogError(www))
+            output = www.text;
+    }
+
+    /// <summary>
+    /// Fetches the players' table into output.
+    /// </summary>
+    public static IEnumerator GetUsers()
+    {
+        WWW www = new WWW(url + "users");
+        yield return www;
+        if (!LogError(www))
+            output = www.text;
+    }
+
+    /// <summary>
+    /// Logs the request's error, if any, and tells whether there was one.
+    /// </summary>
+    private static bool LogError(WWW www)
+    {
+        if (string.IsNullOrEmpty(www.error))
+            return false;
+        Debug.Log("HighScore error: " + www.error);
+        return true;
+    }
+}
