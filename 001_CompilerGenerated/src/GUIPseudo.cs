@@ -74,6 +74,36 @@ public class GUIPseudo : MonoBehaviour
         Notif.getInstance().Add(this, ApplicationModel.ON_LOAD_NEXT_SCENE);
     }
 
+    /// <summary>
+    /// The username prompt. Nothing is drawn until Start has the language and the saved name.
+    /// </summary>
+    public virtual void OnGUI()
+    {
+        if (this.playerStats == null)
+            return;
+        GUI.skin = this.mySkin;
+        GUI.BeginGroup(new Rect((Screen.width - this.back.width) * 0.5f, (Screen.height - this.back.height) * 0.5f, this.back.width, this.back.height));
+        GUI.DrawTexture(new Rect(0, 0, this.back.width, this.back.height), this.back);
+        GUI.BeginGroup(new Rect(180, 115, 950, 640));
+        GUI.Label(new Rect(0, 10, 950, 30), I18n.Get("enterUsername"), this.textStyle);
+        this.login = GUI.TextField(new Rect(200, 150, 400, 40), this.login);
+        GUI.Label(new Rect(200, 200, 400, 30), this.error, this.errorStyle);
+        if (GUI.Button(new Rect(400, 480, 140, 40), "OK"))
+        {
+            // An empty name keeps the prompt up with an error; a name is kept and frees the menu.
+            if (this.login == string.Empty)
+                this.error = I18n.Get("usernameEmpty");
+            else
+            {
+                this.playerStats.username = this.login;
+                PlayerStats.Save();
+                this.show(false);
+            }
+        }
+        GUI.EndGroup();
+        GUI.EndGroup();
+    }
+
     public virtual void OnLoadNextScene(Notification n)
     {
         print("OnLoadNextScene");

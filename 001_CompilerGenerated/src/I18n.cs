@@ -56,6 +56,16 @@ public class I18n
         { "youGotIt", "You own it" },
         { "youWon", "you won" },
 
+        { "enterUsername", "Enter your username" },
+        { "usernameEmpty", "Please enter a username." },
+        { "options", "Options" },
+        { "optSound", "Sound" },
+        { "optMusic", "Music" },
+        { "optSensitivity", "Joystick sensitivity" },
+        { "optGyroscope", "Use the gyroscope" },
+        { "optLanguage", "Language" },
+        { "optUsername", "Username" },
+
         { "goal0", "kill 10 zombies in one game" },
         { "goal1", "kill 25 zombies in one game" },
         { "goal2", "kill 50 zombies in one game" },
@@ -145,6 +155,16 @@ public class I18n
         { "with", "avec" },
         { "youGotIt", "Déjà à vous" },
         { "youWon", "vous gagnez" },
+
+        { "enterUsername", "Entrez votre pseudo" },
+        { "usernameEmpty", "Veuillez entrer un pseudo." },
+        { "options", "Options" },
+        { "optSound", "Sons" },
+        { "optMusic", "Musique" },
+        { "optSensitivity", "Sensibilité du joystick" },
+        { "optGyroscope", "Utiliser le gyroscope" },
+        { "optLanguage", "Langue" },
+        { "optUsername", "Pseudo" },
 
         { "goal0", "tuer 10 zombies en une partie" },
         { "goal1", "tuer 25 zombies en une partie" },

@@ -95,6 +95,9 @@ public class MachineGun : UnityEngine.MonoBehaviour {
                 hitParticles.Emit();
             }
             ((UnityEngine.Component)hit.collider).SendMessageUpwards("ApplyDamage", damage, UnityEngine.SendMessageOptions.DontRequireReceiver);
+            // Zombies take bullets through their ZombieInterface, on the body or its child HeadCollider.
+            UnityEngine.Component zombie = hit.collider.GetComponent(typeof(ZombieInterface)) ?? (hit.transform.parent ? hit.transform.parent.GetComponent(typeof(ZombieInterface)) : null);
+            if ((bool)((UnityEngine.Object)zombie)) ((ZombieInterface)zombie).OnBulletHit(damage, hit, new UnityEngine.Ray(((UnityEngine.Component)this).transform.position, direction));
         }
         // A bullet is spent whether or not the ray hits anything.
         bulletsLeft--;

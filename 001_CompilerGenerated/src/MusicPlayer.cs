@@ -8,6 +8,19 @@ using UnityEngine;
 [System.Serializable]
 public class MusicPlayer : MonoBehaviour
 {
+    public virtual void Start()
+    {
+        Notif.getInstance().Add(this, ApplicationModel.ON_MUSIC_VOLUME_CHANGED);
+    }
+
+    /// <summary>
+    /// The options screen sends the music volume (0 to 1) while it is open.
+    /// </summary>
+    public virtual void OnMusicVolumeChanged(Notification n)
+    {
+        audio.volume = System.Convert.ToSingle(n.data);
+    }
+
     /// <summary>
     /// Lowers the volume to 0 over the given seconds of game time.
     /// </summary>

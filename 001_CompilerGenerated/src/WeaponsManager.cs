@@ -4,6 +4,10 @@ public class WeaponsManager : UnityEngine.MonoBehaviour {
     }
     public virtual void Start() {
         SelectWeapon(0);
+        Notif.getInstance().Add(this, ApplicationModel.ON_CLICK_FIRE);
+    }
+    public virtual void OnClickFire(Notification n) {
+        ((UnityEngine.Component)this).BroadcastMessage("Fire");
     }
     public virtual void Update() {
         // GetButton is true every frame the button is held, so Fire is broadcast each frame.

@@ -177,7 +177,8 @@ namespace UnityEngine
                     far = Math.Min(far, t2);
                     miss = near > far;
                 }
-                if (miss || near > best) continue;
+                // Like Unity, a ray starting inside a collider does not hit it (axis < 0).
+                if (miss || axis < 0 || near > best) continue;
                 Vector3 normal = Vector3.zero;
                 if (axis >= 0) normal[axis] = -Math.Sign(direction[axis]);
                 best = near; found = true;

@@ -205,11 +205,31 @@ namespace UnityEngine
 
         static void Step(Coroutine c)
         {
-            if (!c.routine.MoveNext()) { c.done = true; return; }
+            if (!c.routine.MoveNext())
+            {
+                c.done = true;
+                // Like Unity, a coroutine waiting for this one goes on in the same frame.
+                foreach (Coroutine p in coroutines.Where(o => o.waitFor == c && !o.done).ToArray()) Step(p);
+                return;
+            }
             c.waitFor = c.routine.Current;
             c.yieldFrame = frame;
             if (c.waitFor is WaitForSeconds w) c.until = Time.time + w.seconds;
             if (c.waitFor is IEnumerator nested) c.waitFor = StartCoroutine(c.owner, nested);
+        }
+
+        /// <summary>As Unity's serializer does, a script's serialized fields hold empty arrays, "" and new serializable objects, never null.</summary>
+        internal static void Serialize(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t.Namespace != "UnityEngine"; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type ft = f.FieldType;
+                    if (f.GetValue(c) != null || f.IsNotSerialized || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft == typeof(string)) f.SetValue(c, string.Empty);
+                    else if (ft.IsSerializable && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));
+                }
         }
 
         internal static void ScheduleDestroy(Object obj, float time) { destroys.Add(new Pending(obj, null, time)); }

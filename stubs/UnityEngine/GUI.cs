@@ -10,6 +10,7 @@ namespace UnityEngine
 {
     public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
+    [Serializable]
     public class GUIStyle
     {
         public string name = string.Empty;

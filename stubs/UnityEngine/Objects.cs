@@ -124,6 +124,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type);
             c.go = this;
             components.Add(c);
+            Engine.Serialize(c);
             if (!isPrefab)
             {
                 Engine.Call(c, "Awake");
