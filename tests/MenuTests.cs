@@ -235,6 +235,9 @@ public class MenuTests : SceneTest
     {
         PlayerPrefs.SetInt("totalPoints", 300);
         TapjoyPlugin.AwardTapPoints(600);
+        GUIStore earlier = Store(); // the store of a menu scene left before: it must not charge too
+        Frames();
+        Object.Destroy(earlier.gameObject);
         GUIStore store = Store();
         Frames();
         store.show(true);

@@ -84,6 +84,12 @@ public class GUIStore : MonoBehaviour
         UnityEngine.Object.Destroy(gameObject);
     }
 
+    public virtual void OnDestroy()
+    {
+        // A removed store no longer answers the alerts, so a purchase is charged once.
+        EtceteraAndroidManager.alertButtonClickedEvent -= this.alertButtonClickedEvent;
+    }
+
     /// <summary>
     /// Touch y grows upward while GUI y grows downward, so flip it, add the scroll and split into
     /// 20 px rows. For example, with height 800, touch y 700 and scroll 100: py = 200, row 10. The
