@@ -17,6 +17,7 @@ public class FadeTests : SceneTest
         intro.graphic = Tex();
         intro.autoLaunchDelay = 0;
         intro.useFadeOut = true;
+        Add<BloodOverlay>().GetComponent<DisplayTextureFullScreen>().graphic = Tex();
         Frames();
         Notif.getInstance().Dispatch(this, ApplicationModel.ON_FADE_TO_SCENE, "sceneMenu");
         Frames();

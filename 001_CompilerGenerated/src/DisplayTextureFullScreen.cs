@@ -74,6 +74,8 @@ public class DisplayTextureFullScreen : MonoBehaviour
 
 	public virtual void OnFadeToScene(Notification n)
 	{
+		// A BloodOverlay beside a non-fade instance hears this too: only the fade-in plays it.
+		if (useFadeIn == false) return;
 		loadLevelAtTheEnd = n.data as string;
         StartCoroutine(Play());
 	}
