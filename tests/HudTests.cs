@@ -10,6 +10,7 @@ public class HudTests : SceneTest
         public List<string> names = new List<string>();
         void OnTimeOut(Notification n) { names.Add(n.name); }
         void OnPlayerCompleteLevel(Notification n) { names.Add(n.name); }
+        void OnGameEnd(Notification n) { names.Add(n.name); }
     }
 
     static void Send(string name, object data = null) { Notif.getInstance().Dispatch(null, name, data); }
@@ -22,14 +23,16 @@ public class HudTests : SceneTest
         return counter;
     }
 
-    // Job 15: a premium level shows its countdown; running out sends ON_TIME_OUT once and hides
-    // it; the pinup stops it and completes the level.
+    // Job 15: a premium level shows its countdown; running out sends ON_TIME_OUT once, hides it
+    // and ends the game; the pinup stops it and completes the level.
     [Fact]
     public void PremiumLevelCountsDownTimesOutOnceAndThePinupCompletesTheLevel()
     {
         Heard heard = Add<Heard>();
         Notif.getInstance().Add(heard, ApplicationModel.ON_TIME_OUT);
         Notif.getInstance().Add(heard, ApplicationModel.ON_PLAYER_COMPLETE_LEVEL);
+        Notif.getInstance().Add(heard, ApplicationModel.ON_GAME_END);
+        Add<GameController>();
         Counter();
         Frames();
         Send(ApplicationModel.ON_PLAYER_ACCESS_LEVEL, new[] { 0, 0, 0, 0 });
@@ -39,7 +42,7 @@ public class HudTests : SceneTest
         Frames();
         Assert.True(Shows("2:00"));
         Engine.Run(121);
-        Assert.Equal(new[] { ApplicationModel.ON_TIME_OUT }, heard.names);
+        Assert.Equal(new[] { ApplicationModel.ON_TIME_OUT, ApplicationModel.ON_GAME_END }, heard.names);
         Assert.Empty(Engine.Drawn);
 
         Send(ApplicationModel.ON_PLAYER_ACCESS_LEVEL, new[] { 0, 0, 0, 1 });
@@ -47,7 +50,7 @@ public class HudTests : SceneTest
         Assert.True(Shows("1:01"));
         Send(ApplicationModel.ON_PLAYER_GRAB_PINUP);
         Engine.Run(61);
-        Assert.Equal(new[] { ApplicationModel.ON_TIME_OUT, ApplicationModel.ON_PLAYER_COMPLETE_LEVEL }, heard.names);
+        Assert.Equal(new[] { ApplicationModel.ON_TIME_OUT, ApplicationModel.ON_GAME_END, ApplicationModel.ON_PLAYER_COMPLETE_LEVEL }, heard.names);
         Assert.Empty(Engine.Drawn);
     }
 

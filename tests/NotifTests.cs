@@ -26,6 +26,6 @@ public class NotifTests : SceneTest
         Object.Destroy(bar.gameObject);
         Frames();
         Notif.getInstance().Dispatch(this, ApplicationModel.ON_PLAYER_HEALTH_CHANGE, 10f);
-        Assert.Null(Notif.getInstance().notifications[ApplicationModel.ON_PLAYER_HEALTH_CHANGE] as List<Component> is { Count: > 0 } ? "kept" : null);
+        Assert.Empty((List<Component>)Notif.getInstance().notifications[ApplicationModel.ON_PLAYER_HEALTH_CHANGE]);
     }
 }
