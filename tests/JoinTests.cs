@@ -104,7 +104,7 @@ public class JoinTests : SceneTest
 
         Add<Explosion>().transform.position = new Vector3(0, 0, 3.5f);
         Engine.Run(2.1f);
-        Assert.Contains(Engine.Drawn, d => d.kind == "Group" && Mathf.RoundToInt(d.rect.width) == 80);
+        Assert.Contains(Engine.Drawn, d => d.kind == "Group" && System.Math.Round(d.rect.width) == 80);
         Assert.Contains(Engine.Drawn, d => d.text == "blood");
         Assert.Equal(0.6f, GUI.color.a, 3);
         Assert.False(Shows(I18n.Get("btExitTheGame")));

@@ -28,11 +28,6 @@ namespace UnityEngine
         public float length = 1f;
     }
 
-    public class AnimationClip : Object
-    {
-        public float length = 1f;
-    }
-
     public static class Resources
     {
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
@@ -126,7 +121,7 @@ namespace UnityEngine
     {
         public Vector3 velocity, angularVelocity;
         public float mass = 1f;
-        public bool isKinematic, useGravity;
+        public bool isKinematic;
         [NonSerialized] internal readonly HashSet<Collider> touching = new HashSet<Collider>();
 
         public void AddForce(Vector3 force) { if (!isKinematic) velocity = velocity + force * (Physics.fixedDeltaTime / mass); }
@@ -259,9 +254,7 @@ namespace UnityEngine
                 return s;
             }
         }
-        public void AddClip(AnimationClip clip, string name) { this[name].length = clip.length; }
         public bool isPlaying { get { return playing != null; } }
-        public bool IsPlaying(string name) { return playing == name; }
         public bool Play(string name) { queued.Clear(); playing = name; this[name].time = 0; return true; }
         public void Stop() { playing = null; queued.Clear(); }
         public void CrossFade(string name) { Play(name); }
@@ -354,7 +347,6 @@ namespace UnityEngine
         public void SetTextureOffset(string property, Vector2 offset) { properties[property + "_Offset"] = offset; }
         public Vector2 GetTextureOffset(string property) { return Get(property + "_Offset", Vector2.zero); }
         public void SetTextureScale(string property, Vector2 scale) { properties[property + "_Scale"] = scale; }
-        public Vector2 GetTextureScale(string property) { return Get(property + "_Scale", new Vector2(1, 1)); }
     }
 
     public class Renderer : Component
@@ -362,7 +354,6 @@ namespace UnityEngine
         public bool enabled = true;
         [NonSerialized] Material instance = new Material();
         public Material material { get { return instance; } set { instance = value; } }
-        public Material sharedMaterial { get { return instance; } set { instance = value; } }
         internal override void CopyFrom(Component src, Dictionary<Object, Object> map)
         {
             Renderer r = (Renderer)src;
@@ -371,14 +362,11 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer { }
-
     public class ParticleEmitter : Component
     {
         public bool emit = true;
         /// <summary>Stand-in extra: how many bursts Emit was asked for.</summary>
         [NonSerialized] public int emitted;
         public void Emit() { emitted++; }
-        public void Emit(int count) { emitted++; }
     }
 }

@@ -313,7 +313,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float timeScale = 1f;
         public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount { get { return Engine.frame; } }
     }
 
     public static class Screen
@@ -330,7 +329,6 @@ namespace UnityEngine
             Engine.Log.Add(line);
             if (Engine.Echo) Console.WriteLine(line);
         }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log(message); }
     }
 

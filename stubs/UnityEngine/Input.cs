@@ -24,12 +24,11 @@ namespace UnityEngine
         public Vector2 deltaPosition;
         public float deltaTime;
         public TouchPhase phase;
-        public int tapCount;
         /// <summary>Stand-in extra: a touch for Input.SetTouches.</summary>
         public Touch(int fingerId, Vector2 position, TouchPhase phase)
         {
             this.fingerId = fingerId; this.position = position; this.phase = phase;
-            deltaPosition = Vector2.zero; deltaTime = 0.02f; tapCount = 1;
+            deltaPosition = Vector2.zero; deltaTime = 0.02f;
         }
     }
 
@@ -48,9 +47,7 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) { return Down(KeyName(name)); }
         public static bool GetKey(KeyCode key) { return held.Contains(key.ToString()); }
         public static bool GetKey(string name) { return held.Contains(KeyName(name)); }
-        public static bool GetKeyUp(KeyCode key) { return Up(key.ToString()); }
         public static bool GetButton(string name) { return held.Contains(name); }
-        public static bool GetButtonDown(string name) { return Down(name); }
         public static bool GetButtonUp(string name) { return Up(name); }
 
         /// <summary>Stand-in extra: the touches of the next frame (one frame only).</summary>

@@ -106,8 +106,6 @@ namespace UnityEngine
     {
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public float xMin { get { return x; } }
-        public float yMin { get { return y; } }
         public float xMax { get { return x + width; } }
         public float yMax { get { return y + height; } }
         public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
@@ -123,14 +121,12 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) { return origin + direction * d; }
     }
 
     public static class Mathf
     {
         public const float Deg2Rad = (float)(Math.PI / 180.0);
         public const float Rad2Deg = (float)(180.0 / Math.PI);
-        public const float PI = (float)Math.PI;
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
@@ -143,11 +139,7 @@ namespace UnityEngine
         public static int Abs(int v) { return Math.Abs(v); }
         public static float Sign(float v) { return v >= 0f ? 1f : -1f; }
         public static float Sin(float v) { return (float)Math.Sin(v); }
-        public static float Cos(float v) { return (float)Math.Cos(v); }
-        public static float Sqrt(float v) { return (float)Math.Sqrt(v); }
         public static float Pow(float v, float p) { return (float)Math.Pow(v, p); }
-        public static int FloorToInt(float v) { return (int)Math.Floor(v); }
-        public static int RoundToInt(float v) { return (int)Math.Round(v); }
         public static float MoveTowards(float current, float target, float maxDelta)
         {
             return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;

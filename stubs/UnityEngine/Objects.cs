@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -42,7 +41,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (obj) Engine.ScheduleDestroy(obj, Time.time + t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
         public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
@@ -182,7 +180,6 @@ namespace UnityEngine
         public Camera camera { get { return (Camera)GetComponent(typeof(Camera)); } }
         public Collider collider { get { return (Collider)GetComponent(typeof(Collider)); } }
         public GUIText guiText { get { return (GUIText)GetComponent(typeof(GUIText)); } }
-        public GUITexture guiTexture { get { return (GUITexture)GetComponent(typeof(GUITexture)); } }
 
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
@@ -267,10 +264,7 @@ namespace UnityEngine
             MethodInfo m = Engine.FindMethod(GetType(), methodName, value);
             return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
         }
-        public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending(this, methodName, Time.time + time)); }
-        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.target == this && (string)i.what == methodName); }
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -313,7 +307,6 @@ namespace UnityEngine
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public int childCount { get { return children.Count; } }
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform Find(string n)
         {
@@ -327,7 +320,6 @@ namespace UnityEngine
         }
         public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-        public Vector3 TransformPoint(Vector3 p) { return position + rotation * p; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         internal override void CopyFrom(Component src, Dictionary<Object, Object> map)

@@ -46,7 +46,6 @@ namespace UnityEngine
         public bool isDone { get { return request.IsCompleted; } }
         public string error { get { return isDone ? failure : null; } }
         public string text { get { return isDone ? body : string.Empty; } }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
         public void Dispose() { }
     }
 }
