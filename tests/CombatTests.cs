@@ -155,9 +155,7 @@ public class CombatTests : SceneTest
     public void ExplosionsDamageByDistancePushAllButZombiesAndGo()
     {
         Add<GameController>();
-        HealthBar bar = Add<HealthBar>();
-        bar.textureBackground = Tex(400, 100);
-        bar.textureHealthBar = Tex(200, 20);
+        HealthBar bar = Bar();
         ExplodableObject barrel = Box("Barrel", 2.5f).AddComponent<ExplodableObject>();
         barrel.tag = "Explodable";
         Box("Player", -3).tag = "Player";

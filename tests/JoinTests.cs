@@ -91,9 +91,7 @@ public class JoinTests : SceneTest
     public void ExplosionHurtsThePlayerUntilTheGameEnds()
     {
         Add<GameController>();
-        HealthBar bar = Add<HealthBar>();
-        bar.textureBackground = Tex(400, 100);
-        bar.textureHealthBar = Tex(200, 20);
+        HealthBar bar = Bar();
         BloodOverlay blood = Add<BloodOverlay>();
         blood.GetComponent<DisplayTextureFullScreen>().graphic = Tex();
         blood.GetComponent<DisplayTextureFullScreen>().graphic.name = "blood";

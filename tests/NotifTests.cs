@@ -9,9 +9,7 @@ public class NotifTests : SceneTest
     [Fact]
     public void DispatchesByNameWithDataAndDropsRemovedAndDestroyedObservers()
     {
-        HealthBar bar = Add<HealthBar>();
-        bar.textureBackground = Tex(400, 100);
-        bar.textureHealthBar = Tex(200, 20);
+        HealthBar bar = Bar();
         Frames();
         Notif.getInstance().Dispatch(this, ApplicationModel.ON_PLAYER_HEALTH_CHANGE, 40f);
         Frames();

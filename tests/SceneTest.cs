@@ -43,6 +43,15 @@ public abstract class SceneTest
         return go.AddComponent<T>();
     }
 
+    /// <summary>The HUD's health bar: a 200 px bar on a 400 px background.</summary>
+    protected static HealthBar Bar()
+    {
+        HealthBar bar = Add<HealthBar>();
+        bar.textureBackground = Tex(400, 100);
+        bar.textureHealthBar = Tex(200, 20);
+        return bar;
+    }
+
     protected static Texture2D Tex(int w = 100, int h = 100) { return new Texture2D(w, h); }
 
     protected static void Frames(int n = 1) { for (int i = 0; i < n; i++) Engine.Frame(); }

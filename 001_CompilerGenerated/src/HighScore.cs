@@ -19,11 +19,7 @@ public class HighScore
     /// </summary>
     public static IEnumerator PostScores(string username, int kills, int headshots, int points, int levelId)
     {
-        WWWForm form = new WWWForm();
-        form.AddField("username", username);
-        form.AddField("kills", kills);
-        form.AddField("headshots", headshots);
-        form.AddField("points", points);
+        WWWForm form = Figures(username, kills, headshots, points);
         form.AddField("level", levelId);
         WWW www = new WWW(url + "scores", form);
         yield return www;
@@ -35,11 +31,7 @@ public class HighScore
     /// </summary>
     public static IEnumerator PostUser(string username, int totalKills, int totalHeadshots, int totalPoints)
     {
-        WWWForm form = new WWWForm();
-        form.AddField("username", username);
-        form.AddField("kills", totalKills);
-        form.AddField("headshots", totalHeadshots);
-        form.AddField("points", totalPoints);
+        WWWForm form = Figures(username, totalKills, totalHeadshots, totalPoints);
         WWW www = new WWW(url + "users", form);
         yield return www;
         LogError(www);
@@ -65,6 +57,19 @@ public class HighScore
         yield return www;
         if (!LogError(www))
             output = www.text;
+    }
+
+    /// <summary>
+    /// The form both posts share: a player's name and figures.
+    /// </summary>
+    private static WWWForm Figures(string username, int kills, int headshots, int points)
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("username", username);
+        form.AddField("kills", kills);
+        form.AddField("headshots", headshots);
+        form.AddField("points", points);
+        return form;
     }
 
     /// <summary>
