@@ -76,9 +76,9 @@ public static class Scenes
 
         Add<FireButton>("FireButton").texture = Tex();
         Add<MenuButton>("MenuButton").texture = Tex(110, 80);
-        Add<ButtonAlcohol>("ButtonAlcohol").texture = Tex();
-        Add<ButtonDrug>("ButtonDrug").texture = Tex();
-        Add<SlowDownButton>("SlowDownButton").texture = Tex();
+        Add<ButtonAlcohol>("ButtonAlcohol").texture = Tex(64, 64);
+        Add<ButtonDrug>("ButtonDrug").texture = Tex(64, 64);
+        Add<SlowDownButton>("SlowDownButton").texture = Tex(64, 64);
         Stick("JoystickLeft", true);
         Stick("JoystickRight", false);
 

@@ -47,14 +47,49 @@ public class JoinTests : SceneTest
         Frames();
         Tap(50, 720);
         Assert.True(ApplicationModel.IS_PAUSED);
-        Assert.Equal(0, Time.timeScale);
 
         ClickOn(I18n.Get("btEndTheGame"));
         Frames();
         Assert.False(pause.enabled);
-        Assert.Equal(1, Time.timeScale);
         Assert.True(Shows(I18n.Get("btExitTheGame")));
         Assert.False(stick.gameObject.activeSelf);
+    }
+
+    // Job 21: paused, the countdown holds and the zombies' animations stop; Restart fades from the
+    // paused game and loads the level again, with a new game.
+    [Fact]
+    public void PauseHoldsTheCountdownAndZombiesAndRestartLoadsTheLevelAnew()
+    {
+        int loads = 0;
+        Engine.SceneBuilder = name =>
+        {
+            loads++;
+            Add<GameController>();
+            Add<TimeCounter>().gameObject.AddComponent<timer>();
+            Add<Animation>("Model", Add<ZombieAnimation>().transform);
+            Add<GUIPause>().back = Tex(1024, 768);
+            Add<MenuButton>().texture = Tex();
+            DisplayTextureFullScreen fade = Add<DisplayTextureFullScreen>("FadeInLoading");
+            fade.graphic = Tex();
+            fade.useFadeIn = true;
+        };
+        Application.LoadLevel("sceneLevel1");
+        Frames(2);
+        Notif.getInstance().Dispatch(this, ApplicationModel.ON_PLAYER_ACCESS_LEVEL, new[] { 0, 0, 0, 1 });
+        ZombieAnimation zombie = (ZombieAnimation)Object.FindObjectOfType(typeof(ZombieAnimation));
+        zombie.Walk();
+        ApplicationModel.PLAYER_KILLS_COUNT = 5;
+        Tap(50, 720);
+        Engine.Run(10);
+        Assert.True(Shows("2:00"));
+        Assert.Null(zombie.transform.GetChild(0).animation.playing);
+
+        ClickOn(I18n.Get("btRestart"));
+        Engine.Run(4);
+        Assert.Equal(2, loads);
+        Assert.Equal("sceneLevel1", Application.loadedLevelName);
+        Assert.False(zombie);
+        Assert.Equal((0, false), (ApplicationModel.PLAYER_KILLS_COUNT, ApplicationModel.IS_PAUSED));
     }
 
     // Jobs 14 and 23: the machine gun's ray on a zombie's head kills it; the kill and the
@@ -180,7 +215,8 @@ public class JoinTests : SceneTest
         Assert.True(Application.isQuit);
     }
 
-    // Job 4: a music volume set in the options reaches the music while open and is kept on OK.
+    // Job 4: a music volume set in the options reaches the music while open and is kept on OK; a
+    // new menu's music and sounds start at the volumes kept.
     [Fact]
     public void OptionsMusicVolumeReachesTheMusicAndIsKept()
     {
@@ -191,6 +227,9 @@ public class JoinTests : SceneTest
         StartOptionButton button = Add<StartOptionButton>();
         Frames(2);
         button.SendMessage("OnMouseDown");
+        Frames();
+        Rect sound = Engine.Drawn.Where(d => d.kind == "Slider").ElementAt(0).rect;
+        Engine.Click(sound.x + sound.width / 2, sound.y + 5);
         Frames();
         Rect slider = Engine.Drawn.Where(d => d.kind == "Slider").ElementAt(1).rect;
         Engine.Click(slider.x + slider.width / 4, slider.y + 5);
@@ -204,5 +243,13 @@ public class JoinTests : SceneTest
         button.SendMessage("OnMouseDown");
         Frames();
         Assert.Equal("0.25", Engine.Drawn.Where(d => d.kind == "Slider").ElementAt(1).text);
+
+        Engine.Reset();
+        PlayerStats.Clear();
+        music = Add<MusicPlayer>();
+        FXInterface fx = Add<FXInterface>();
+        Frames();
+        fx.PlayButton1();
+        Assert.Equal((0.25f, 0.5f), (music.audio.volume, fx.audio.volume));
     }
 }

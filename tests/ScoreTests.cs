@@ -51,7 +51,7 @@ public class ScoreTests : SceneTest
     }
 
     // Job 32: the game's end posts the game's figures and the user's totals, and shows the level's
-    // table as the server answers it, with the game just played.
+    // table as the server answers it, with the game just played, never the last table fetched.
     [Fact]
     public void TheLevelEndPostsTheGameAndShowsTheLevelsTable()
     {
@@ -73,13 +73,38 @@ public class ScoreTests : SceneTest
             Frames();
             Assert.False(Shows(I18n.Get("btExitToMenu")));
 
+            HighScore.output = "1|Zed|1|1|1";
             Notif.getInstance().Dispatch(this, ApplicationModel.ON_GAME_END, true);
+            Frames();
+            Assert.False(Shows("Zed"));
             Until(() => Shows("Bob\nAnn"));
             Assert.True(Shows("20\n7"));
             Assert.True(Shows("300\n90"));
             Assert.True(Shows(I18n.Get("btExitToMenu")));
             Run(HighScore.GetUsers());
             Assert.Equal("1|Ann|40|11|500", HighScore.output);
+        }
+    }
+
+    // A level's table is fetched once the posts started before it are answered, so it holds them.
+    [Fact]
+    public void TheScoresFetchWaitsForThePostsStartedBeforeIt()
+    {
+        using (ScoreServer server = ScoreServer.Start())
+        {
+            HighScore.url = server.Url;
+            IEnumerator fetch;
+            // The server answers nothing while it is locked: the post is still on its way.
+            lock (server)
+            {
+                HighScore.PostScores("Ann", 7, 2, 90, 1).MoveNext();
+                fetch = HighScore.GetScores(1);
+                fetch.MoveNext();
+                Assert.NotEqual(server.Url + "scores?level=1", ((WWW)fetch.Current).url);
+            }
+            do Until(() => ((WWW)fetch.Current).isDone);
+            while (fetch.MoveNext());
+            Assert.Equal("1|Ann|7|2|90", HighScore.output);
         }
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The menus' interface sounds, played on this object's AudioSource.
+/// The menus' interface sounds, played on this object's AudioSource at the saved sound volume.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
 [System.Serializable]
@@ -35,6 +35,7 @@ public class FXInterface : MonoBehaviour
     public virtual void Play(AudioClip clip)
     {
         audio.pitch = iTween.SOUND_PITCH;
+        audio.volume = PlayerStats.instance.fxVolume;
         audio.PlayOneShot(clip);
     }
 }

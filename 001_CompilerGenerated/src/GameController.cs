@@ -118,10 +118,13 @@ public class GameController : MonoBehaviour
             Notif.getInstance().Dispatch(this, ApplicationModel.ON_PLAYER_DIE);
     }
 
+    /// <summary>
+    /// Game time goes on while paused (the pause menu's Restart fades); what must hold reads
+    /// IS_PAUSED.
+    /// </summary>
     public virtual void OnGamePause(Notification n)
     {
         ApplicationModel.IS_PAUSED = (bool)n.data;
-        Time.timeScale = ApplicationModel.IS_PAUSED ? 0 : (ApplicationModel.BULLET_MODE ? slowDownScale : 1);
     }
 
     public virtual void OnClickAlcohol(Notification n)

@@ -1,10 +1,11 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Talks to the score server. The tables it fetches go into output as the server sends them:
 /// columns separated by '|' (rank, username, kills, headshots, points), each column's rows
-/// separated by new lines.
+/// separated by new lines. A fetch clears output when it starts.
 /// </summary>
 [System.Serializable]
 public class HighScore
@@ -14,6 +15,9 @@ public class HighScore
     /// <summary>The score server's address, ending with '/'.</summary>
     public static string url = "http://localhost:8080/";
 
+    /// <summary>The posts started, that a scores table waits for until they are answered.</summary>
+    private static List<WWW> posts = new List<WWW>();
+
     /// <summary>
     /// Posts one game's figures for a level.
     /// </summary>
@@ -22,6 +26,7 @@ public class HighScore
         WWWForm form = Figures(username, kills, headshots, points);
         form.AddField("level", levelId);
         WWW www = new WWW(url + "scores", form);
+        posts.Add(www);
         yield return www;
         LogError(www);
     }
@@ -33,15 +38,20 @@ public class HighScore
     {
         WWWForm form = Figures(username, totalKills, totalHeadshots, totalPoints);
         WWW www = new WWW(url + "users", form);
+        posts.Add(www);
         yield return www;
         LogError(www);
     }
 
     /// <summary>
-    /// Fetches a level's scores table into output.
+    /// Fetches a level's scores table into output, once the posts started before it are answered.
     /// </summary>
     public static IEnumerator GetScores(int levelId)
     {
+        output = string.Empty;
+        posts.RemoveAll(post => post.isDone);
+        foreach (WWW post in posts.ToArray())
+            yield return post;
         WWW www = new WWW(url + "scores?level=" + levelId);
         yield return www;
         if (!LogError(www))
@@ -53,6 +63,7 @@ public class HighScore
     /// </summary>
     public static IEnumerator GetUsers()
     {
+        output = string.Empty;
         WWW www = new WWW(url + "users");
         yield return www;
         if (!LogError(www))

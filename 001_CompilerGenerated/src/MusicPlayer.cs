@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The music of a scene, played by this object's AudioSource.
+/// The music of a scene, played by this object's AudioSource at the saved music volume.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
 [System.Serializable]
@@ -10,6 +10,7 @@ public class MusicPlayer : MonoBehaviour
 {
     public virtual void Start()
     {
+        audio.volume = PlayerStats.instance.musicVolume;
         Notif.getInstance().Add(this, ApplicationModel.ON_MUSIC_VOLUME_CHANGED);
     }
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A countdown. It counts only while started and not paused; doneCallback turns true when it runs
-/// out.
+/// A countdown. It counts only while started and neither it nor the game is paused; doneCallback
+/// turns true when it runs out.
 /// </summary>
 [System.Serializable]
 public class timer : MonoBehaviour
@@ -48,7 +48,7 @@ public class timer : MonoBehaviour
 
     public virtual void Update()
     {
-        if (!running || isPaused)
+        if (!running || isPaused || ApplicationModel.IS_PAUSED)
             return;
         timeLeft -= Time.deltaTime;
         if (timeLeft <= 0)
