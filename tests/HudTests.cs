@@ -141,7 +141,8 @@ public class HudTests : SceneTest
     }
 
     // Job 22 and its rules: a drag gives -1..1 clamped, the knob stays on its radius, a finger on
-    // one stick is not taken by the other, a touch on a GUI button is ignored, normalize gives ±1.
+    // one stick is not taken by the other, a touch on a GUI button is ignored (only within its
+    // texture), normalize gives ±1 and 0 at rest.
     [Fact]
     public void JoysticksFollowTheirOwnFingerClampedAndIgnoreGUIButtons()
     {
@@ -156,7 +157,7 @@ public class HudTests : SceneTest
             return s;
         }
         MyJoystick left = Stick(true), right = Stick(false);
-        Add<MenuButton>().texture = Tex();
+        Add<MenuButton>().texture = Tex(110, 80);
         GUITexture knob = left.GetComponent<GUITexture>();
         Frames(2);
         Input.SetTouches(new Touch(0, new Vector2(200, 300), TouchPhase.Began));
@@ -175,9 +176,13 @@ public class HudTests : SceneTest
         Assert.Equal(new Vector2(-1, -1), right.position);
 
         Frames();
+        Assert.Equal(Vector2.zero, right.position);
         Input.SetTouches(new Touch(2, new Vector2(50, 750), TouchPhase.Began));
         Frames();
         Assert.False(left.IsFingerDown());
+        Input.SetTouches(new Touch(3, new Vector2(50, 705), TouchPhase.Began));
+        Frames();
+        Assert.True(left.IsFingerDown());
     }
 
     // Job 33: the goal reached pauses on the grade; Next resumes and announces the next goal; the

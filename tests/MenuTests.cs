@@ -62,20 +62,28 @@ public class MenuTests : SceneTest
         Assert.Equal(LevelModel.LEVELS_SCENES[0], built);
     }
 
-    // Job 2: a locked level shows its prices and Buy opens the store; Back and Escape close.
+    // Job 2: a locked level shows its prices and Buy opens the store; Back and Escape close; each
+    // level has its own 920 px page.
     [Fact]
     public void LockedLevelBuyOpensTheStoreAndBackOrEscapeClose()
     {
+        LevelModel.LEVELS_NAMES = new[] { LevelModel.LEVELS_NAMES[0], "Harbour" };
+        LevelModel.LEVELS_BIG_THUMBS = new[] { "level1Big", "level2Big" };
+        LevelModel.LEVELS_DETAILS = new[] { "level1Details", "level2Details" };
+        LevelModel.LEVELS_POINTS = new[] { 0, 5000 };
+        LevelModel.LEVELS_PRICE = new[] { 0, 2 };
         GUIStore store = Store();
         GUILevelSelect levels = Levels(store);
         StartSurvivalButton button = Add<StartSurvivalButton>();
         button.popup = levels;
         Frames();
-        PlayerStats.instance.unlockedLevels[0] = false;
+        PlayerStats.instance.unlockedLevels = new[] { false, false };
         button.SendMessage("OnMouseDown");
         Frames();
         Assert.True(Shows("Price : " + LevelModel.LEVELS_POINTS[0] + " POINTS"));
         Assert.True(Shows("or : " + LevelModel.LEVELS_PRICE[0] + ".00$"));
+        Assert.Equal(Drawn(LevelModel.LEVELS_NAMES[0]).rect.x + 920, Drawn("Harbour").rect.x);
+        Assert.True(Shows("Price : 5000 POINTS"));
         ClickOn("Buy");
         Assert.False(levels.gameObject.activeSelf);
         Assert.True(store.gameObject.activeSelf);

@@ -14,7 +14,7 @@ using Xunit;
 public abstract class SceneTest
 {
     static readonly Type[] statics = {
-        typeof(ApplicationModel), typeof(PlayerStats), typeof(I18n), typeof(HighScore), typeof(MyJoystickModel), typeof(MyJoystick),
+        typeof(ApplicationModel), typeof(PlayerStats), typeof(I18n), typeof(HighScore), typeof(MyJoystickModel), typeof(MyJoystick), typeof(LevelModel),
         typeof(TapjoyPlugin), typeof(EtceteraAndroid), typeof(EtceteraAndroidManager), typeof(IABAndroid), typeof(iTween),
     };
 

@@ -133,7 +133,7 @@ public class DisplayTextureFullScreen : MonoBehaviour
 
     public virtual void PlayFadeOut()
     {
-        iTween.ValueTo(this.gameObject,new Hashtable{{"from", 0.3f},{"to", 0f}, {"time", tweenDuration},  {"onUpdate", "UpdateAlpha"}, {"easetype", "easeInOutBack"}});
+        iTween.ValueTo(this.gameObject,new Hashtable{{"from", 1f},{"to", 0f}, {"time", tweenDuration},  {"onUpdate", "UpdateAlpha"}, {"easetype", "easeInOutBack"}});
     }
 
     public virtual void UpdateAlpha( float alpha)

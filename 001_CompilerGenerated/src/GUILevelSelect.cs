@@ -55,7 +55,7 @@ public class GUILevelSelect : MonoBehaviour
 		GUI.BeginGroup( new Rect(185,95,1200,600));
 
 			GUI.skin = scollView;
-			int nb = 1;
+			int nb = LevelModel.LEVELS_NAMES.Length;
 			int currentIncrement = 0;
 			int width = 920;
 			// Content is width*nb wide, one 920-pixel page per level, the same step SlideTo

@@ -67,17 +67,13 @@ public class LightBlink : MonoBehaviour
         }
         else
         {
-            // Durations are re-rolled at every transition: flickering and working 0 to 4 seconds,
-            // down 0 to 2.
-            flickeringDuration = UnityEngine.Random.value * 4;
-            workingDuration = UnityEngine.Random.value * 4;
-            downDuration = UnityEngine.Random.value * 2;
             // Comparing stamps finds the newest phase and starts the one after it, giving working,
-            // flickering, down, working.
+            // flickering, down, working. Only the phase that starts gets a new duration, so the
+            // others stay over: flickering and working 0 to 4 seconds, down 0 to 2.
             if (!(lastflickering <= lastworking))
-                if (!(lastworking <= lastdown)) lastdown = Time.time;
-                else lastworking = Time.time;
-            else lastflickering = Time.time;
+                if (!(lastworking <= lastdown)) { lastdown = Time.time; downDuration = UnityEngine.Random.value * 2; }
+                else { lastworking = Time.time; workingDuration = UnityEngine.Random.value * 4; }
+            else { lastflickering = Time.time; flickeringDuration = UnityEngine.Random.value * 4; }
         }
     }
 

@@ -20,7 +20,7 @@ public class MenuButton : MonoBehaviour
 	public virtual void  OnGUI()
 	{
 		GUI.depth = 1;
-		Rect rect = new Rect(0, 0, texture.width, texture.width);
+		Rect rect = new Rect(0, 0, texture.width, texture.height);
 		GUI.DrawTexture(rect, texture);
 		// The drawn rect is stored in the joystick dead-zone list under deadZoneIndex.
 		MyJoystickModel.deadRects[deadZoneIndex] = rect;

@@ -107,15 +107,15 @@ public class ZombieAnimation : MonoBehaviour
 		currentAnim = animName;
 		transform.GetChild(0).animation.CrossFadeQueued(animName);
 		transform.GetChild(0).animation[animName].speed = animationSpeed;
-		// For example, a 2 s clip at speed 1.2 returns 2.4.
-		return transform.GetChild(0).animation[animName].length * animationSpeed;
+		// For example, a 2 s clip at speed 1.25 returns 1.6.
+		return transform.GetChild(0).animation[animName].length / animationSpeed;
 	}
 
 	public virtual float PlayAnim(string animName)
 	{
 		transform.GetChild(0).animation.Play(animName);
 		transform.GetChild(0).animation[animName].speed = animationSpeed;
-		return transform.GetChild(0).animation[animName].length * animationSpeed;
+		return transform.GetChild(0).animation[animName].length / animationSpeed;
 	}
 
 	public virtual void SetSpeed(float speed)

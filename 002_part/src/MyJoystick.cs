@@ -185,8 +185,8 @@ public class MyJoystick : MonoBehaviour
 							fingerDownPos = touch.position;
 							joystickBackgroudRect.x = fingerDownPos.x - (joystickBackgroudRect.width * 0.5f);
 							// Touch y grows upward but GUI y grows downward, hence the flip
-							// against the pad height.
-							joystickBackgroudRect.y = touchPadRect.height - fingerDownPos.y - (joystickBackgroudRect.height * 0.5f);
+							// against the screen height.
+							joystickBackgroudRect.y = Screen.height - fingerDownPos.y - (joystickBackgroudRect.height * 0.5f);
 						}
 						lastFingerId = touch.fingerId;
 					
@@ -256,9 +256,9 @@ public class MyJoystick : MonoBehaviour
 		
 		if (normalize)
 		{
-			// Each axis becomes -1 or 1; Mathf.Sign gives 1 for zero.
-			position.x = Mathf.Sign(position.x);
-			position.y = Mathf.Sign(position.y);
+			// Each moved axis becomes -1 or 1; an axis at rest stays 0.
+			position.x = System.Math.Sign(position.x);
+			position.y = System.Math.Sign(position.y);
 		}
 	}
 
