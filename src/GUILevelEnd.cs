@@ -80,25 +80,25 @@ public class GUILevelEnd : MonoBehaviour {
                     // "|"[0] is the '|' char; each field becomes one column of the table.
                     string[] array = text.Split("|"[0]); 
                     int x = 0;
-                    int y = 0;
-                    // Column widths in pixels; each field of HighScore.output starts textPos[y] to
-                    // the right of the previous one. y is never reset, so the output must split
-                    // into at most eight fields.
-                    int[] textPos = new int[] {45,350,130,130,130,70,70,50};
+                    int column = 0;
+                    // Column widths in pixels; each field of HighScore.output starts widths[column]
+                    // to the right of the previous one. column is never reset, so the output must
+                    // split into at most eight fields.
+                    int[] widths = new int[] {45,350,130,130,130,70,70,50};
                     scrollPosition = GUI.BeginScrollView(new Rect(15, 100, 930, 350), scrollPosition, new Rect(0, 0, 900, 760));
                     GUIStyle textStyle = null;
                     for(int i = 0; i<array.Length; i++) {
                         // The first two columns (rank and username) are left-aligned; the numeric
                         // columns are right-aligned.
-                        if(y<2)
+                        if(column<2)
                             textStyle = skin.GetStyle("TextLeft");
                         else
                             textStyle = skin.GetStyle("TextRight");
                         // Every column is one label as tall as the scroll content (760), so its
                         // rows scroll together with the other columns.
                         GUI.Label(new Rect(x, 0, 200, 760),array[i],textStyle);
-                        x = x+textPos[y];
-                        y++;
+                        x = x+widths[column];
+                        column++;
                     }
                     GUI.EndScrollView();
                 GUI.EndGroup();

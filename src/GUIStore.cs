@@ -176,17 +176,17 @@ public class GUIStore : MonoBehaviour
         int offsetBonus = 180;
         int nbBonus = 6;
         int offsetBonusIndex = 0;
-        int nbWeapons2 = 10;
+        int nbWeapons = 10;
         // Weapons are shown from index 2, so WeaponModel arrays need at least 12 entries.
         int offsetWeaponIndex = 2;
-        int offsetLevel = 150;
-        this.scrollPosition = GUI.BeginScrollView(new Rect(0, 25, 940, 450), this.scrollPosition, new Rect(0, 0, 900, offsetLevel * nbWeapons2 + nbBonus * offsetBonus));
+        int offsetWeapon = 150;
+        this.scrollPosition = GUI.BeginScrollView(new Rect(0, 25, 940, 450), this.scrollPosition, new Rect(0, 0, 900, offsetWeapon * nbWeapons + nbBonus * offsetBonus));
 
         for (int j = 0; j < nbBonus; j++)
             this.CreateBonusItem(j + offsetBonusIndex, 0, j * offsetBonus, offsetBonus - 5);
 
-        for (int j = 0; j < nbWeapons2; j++)
-            this.CreateItem(j + offsetWeaponIndex, 0, j * offsetLevel + offsetBonus * nbBonus, offsetLevel - 5);
+        for (int j = 0; j < nbWeapons; j++)
+            this.CreateItem(j + offsetWeaponIndex, 0, j * offsetWeapon + offsetBonus * nbBonus, offsetWeapon - 5);
 
         GUI.EndScrollView();
 

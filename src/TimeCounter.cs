@@ -46,10 +46,10 @@ public class TimeCounter : MonoBehaviour
 
   public virtual void  OnPlayerAccessLevel(Notification n)
   {
-    var widthData = n.data as int[];
+    var levelData = n.data as int[];
     // Data is an int[] where index 3 equals 1 for premium levels. Only those show and run the
     // timer.
-    var premiumLevel = widthData[3] == 1 ? true : false;
+    var premiumLevel = levelData[3] == 1 ? true : false;
 
     if (premiumLevel == true)
     {

@@ -291,7 +291,7 @@ public class HudTests : SceneTest
     {
         int calls = 0;
         var adapt = typeof(ApplicationModel).Assembly.GetType("CompilerGenerated.WindowFunctionAdapter").GetMethod("Adapt");
-        var window = (GUI.WindowFunction)adapt.Invoke(null, new object[] { (CompilerGenerated.bs)(() => calls++) });
+        var window = (GUI.WindowFunction)adapt.Invoke(null, new object[] { (CompilerGenerated.Callable)(() => calls++) });
         window(3);
         Assert.Equal(1, calls);
     }

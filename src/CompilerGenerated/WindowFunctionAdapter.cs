@@ -1,14 +1,14 @@
 namespace CompilerGenerated {
     [System.Serializable]
     internal sealed class WindowFunctionAdapter {
-        protected bs callable;
-        public WindowFunctionAdapter(bs from) {
+        protected Callable callable;
+        public WindowFunctionAdapter(Callable from) {
             this.callable = from;
         }
         public void Invoke(int windowID) {
             callable.Invoke();
         }
-        public static UnityEngine.GUI.WindowFunction Adapt(bs from) {
+        public static UnityEngine.GUI.WindowFunction Adapt(Callable from) {
             return new UnityEngine.GUI.WindowFunction(new WindowFunctionAdapter(from).Invoke);
         }
     }

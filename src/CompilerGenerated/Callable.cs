@@ -3,5 +3,5 @@ namespace CompilerGenerated {
     /// A callable with no argument and no result, adapted to a GUI window function by
     /// WindowFunctionAdapter.
     /// </summary>
-    public delegate void bs();
+    public delegate void Callable();
 }
