@@ -19,20 +19,13 @@ public class DeleteOnMobile : MonoBehaviour
         // Children are gathered first and destroyed in a second pass, so the destroy loop never
         // walks the transform's live child list.
         UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.transform);
-        while (enumerator.MoveNext())
+        foreach (Transform transform in this.transform)
         {
-            Transform transform = (Transform)Boo.Lang.Runtime.RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
             array.Push(transform.gameObject);
-            UnityRuntimeServices.Update(enumerator, transform);
         }
-        object obj;
-        System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(array);
-        while (enumerator2.MoveNext())
+        foreach (object obj in array)
         {
-            obj = enumerator2.Current;
-            UnityEngine.Object.Destroy((UnityEngine.Object)Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(UnityEngine.Object)));
-            UnityRuntimeServices.Update(enumerator2, obj);
+            UnityEngine.Object.Destroy((UnityEngine.Object)obj);
         }
     }
 

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
-using RAIN.Core;
-using RAIN.Minds;
 
 [System.Serializable]
 public class GUILevelEnd : MonoBehaviour {
@@ -153,7 +150,7 @@ public class GUILevelEnd : MonoBehaviour {
             failSentence = RewardModel.getFailSentence();
         }
         // The notification carries a boxed bool that decides whether the screen is shown.
-        show(RuntimeServices.UnboxBoolean(n.data));
+        show((bool)n.data);
 
         StartCoroutine(HighScore.PostScores(PlayerStats.instance.username, ApplicationModel.PLAYER_KILLS_COUNT, ApplicationModel.PLAYER_HEADSHOTS_COUNT, ApplicationModel.PLAYER_POINTS, ApplicationModel.CURRENT_LEVEL_GAME_ID));
         StartCoroutine(HighScore.PostUser(PlayerStats.instance.username, PlayerStats.instance.totalKills, PlayerStats.instance.totalHeadshots, PlayerStats.instance.getRealTotalPoints()));

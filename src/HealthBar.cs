@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [System.Serializable]
@@ -64,6 +63,6 @@ public class HealthBar : MonoBehaviour
   public virtual void  OnPlayerHealthChange(Notification n)
 {
     // The notification carries a boxed float percentage.
-    healthPercent = RuntimeServices.UnboxSingle(n.data);
+    healthPercent = System.Convert.ToSingle(n.data);
   }
 }

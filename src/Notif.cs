@@ -56,7 +56,7 @@ public class Notif : MonoBehaviour
 		else
 		{
 			// If key does not already exist, create a new entry for this notification name
-			if (Boo.Lang.Runtime.RuntimeServices.ToBool(notifications[name]) == false)
+			if (notifications[name] == null)
 			{
 				notifications[name] = new List<Component>();
 			}

@@ -17,7 +17,7 @@ public class Rocket : UnityEngine.MonoBehaviour {
     /// the index stays valid.
     /// </summary>
     public virtual void Start() {
-        ((UnityEngine.Component)this).audio.clip = missileSounds[UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(((System.Array)missileSounds)))];
+        ((UnityEngine.Component)this).audio.clip = missileSounds[UnityEngine.Random.Range(0, missileSounds.Length)];
         ((UnityEngine.Component)this).audio.pitch = iTween.SOUND_PITCH;
         ((UnityEngine.Component)this).audio.Play();
         // This is the fallback removal when nothing is hit within timeOut seconds.

@@ -25,7 +25,7 @@ public class TextureSwitcher : MonoBehaviour
 
     public virtual void SetTexture()
     {
-        print(Boo.Lang.Runtime.RuntimeServices.op_Addition("SWITCH TEXTURE ", textureSelected));
+        print("SWITCH TEXTURE " + textureSelected);
         if (textures.Length > 0) ((UnityEngine.Transform)this.transform).renderer.material.SetTexture("_MainTex", textures[textureSelected]);
     }
 

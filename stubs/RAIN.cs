@@ -1,4 +1,4 @@
-// Stand-in for the RAIN AI asset (RAIN.Core and RAIN.Minds): a RAINAgent component holds an Agent,
+// Stand-in for the RAIN AI asset (RAIN.Core): a RAINAgent component holds an Agent,
 // hands it to the AI behaviours placed on its object and children when it starts, and asks them to
 // act each frame; Agent.Move(dt) walks the agent's body toward its target at its speed.
 
@@ -107,13 +107,5 @@ namespace RAIN.Core
                 }
             }
         }
-    }
-}
-
-namespace RAIN.Minds
-{
-    /// <summary>Placeholder: the scripts import this namespace but use nothing from it.</summary>
-    public class Mind
-    {
     }
 }

@@ -1,8 +1,4 @@
-// Stand-in for the UnityScript and Boo runtime libraries that the converted scripts still call:
-// UnityScript's growable Array and its length extension, the helpers the converter left behind
-// for foreach loops, and Boo's RuntimeServices for casts, truth tests, unboxing and string
-// concatenation.
-using System;
+// Stand-in for the UnityScript runtime library: the growable Array that the scripts still use.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -21,40 +17,5 @@ namespace UnityScript.Lang
         }
         public void Push(object value) { items.Add(value); }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
-    }
-
-    public static class Extensions
-    {
-        public static int get_length(System.Array array) { return array.Length; }
-    }
-}
-
-/// <summary>UnityScript's helpers for `for (x in collection)` loops.</summary>
-public static class UnityRuntimeServices
-{
-    public static IEnumerator GetEnumerator(object collection) { return ((IEnumerable)collection).GetEnumerator(); }
-    public static void Update(IEnumerator enumerator, object newValue) { }
-}
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        public static object Coerce(object value, Type toType)
-        {
-            return value == null || toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType);
-        }
-        /// <summary>The truth of a value: null, false, zero, "" and a destroyed engine object are false.</summary>
-        public static bool ToBool(object value)
-        {
-            if (value is UnityEngine.Object o) return o;
-            if (value is string s) return s.Length > 0;
-            if (value is bool b) return b;
-            if (value is IConvertible) return Convert.ToDouble(value) != 0;
-            return value != null;
-        }
-        public static bool UnboxBoolean(object value) { return Convert.ToBoolean(value); }
-        public static float UnboxSingle(object value) { return Convert.ToSingle(value); }
-        public static string op_Addition(string left, object right) { return left + right; }
     }
 }
