@@ -26,7 +26,7 @@ public class ExplodableObject : MonoBehaviour
         if (!(hitPoints > 0))
         {
             ParticleEmitter particleEmitter = (ParticleEmitter)this.GetComponentInChildren(typeof(ParticleEmitter));
-            if ((UnityEngine.Object)particleEmitter) particleEmitter.emit = true;
+            if (particleEmitter) particleEmitter.emit = true;
             // Zero or negative hit points start the child emitter, and detonation follows
             // detonationDelay seconds later.
             Invoke("Detonate", detonationDelay);
@@ -38,17 +38,17 @@ public class ExplodableObject : MonoBehaviour
         // Destroy takes effect at the end of the frame, so position, velocities and the emitter
         // below are still readable.
         UnityEngine.Object.Destroy(this.gameObject);
-        if ((UnityEngine.Object)explosion) UnityEngine.Object.Instantiate(explosion, this.transform.position, this.transform.rotation);
+        if (explosion) UnityEngine.Object.Instantiate(explosion, this.transform.position, this.transform.rotation);
         Rigidbody rigidbody;
-        if ((UnityEngine.Object)deadReplacement)
+        if (deadReplacement)
         {
             rigidbody = (Rigidbody)UnityEngine.Object.Instantiate(this.deadReplacement, this.transform.position, this.transform.rotation);
             // The replacement continues the same linear and angular motion.
-            rigidbody.rigidbody.velocity = this.rigidbody.velocity;
+            rigidbody.velocity = this.rigidbody.velocity;
             rigidbody.angularVelocity = this.rigidbody.angularVelocity;
         }
         ParticleEmitter particleEmitter = (ParticleEmitter)this.GetComponentInChildren(typeof(ParticleEmitter));
-        if ((UnityEngine.Object)particleEmitter)
+        if (particleEmitter)
         {
             particleEmitter.emit = false;
             // Detaching keeps the emitter alive after its parent goes, so emitted particles can

@@ -5,10 +5,10 @@ public class Explosion : UnityEngine.MonoBehaviour {
     public float explosionDamage;
     public float explosionTimeout;
     public Explosion() {
-        explosionRadius = (float)5;
-        explosionPower = (float)10;
-        explosionDamage = (float)150;
-        explosionTimeout = (float)2;
+        explosionRadius = 5f;
+        explosionPower = 10f;
+        explosionDamage = 150f;
+        explosionTimeout = 2f;
     }
     /// <summary>
     /// Runs once on spawn: damages everything in the sphere, waits briefly, pushes rigidbodies,
@@ -17,12 +17,12 @@ public class Explosion : UnityEngine.MonoBehaviour {
     public virtual System.Collections.IEnumerator Start() {
         UnityEngine.Vector3 explosionPosition;
         UnityEngine.Collider[] colliders;
-        explosionPosition = ((UnityEngine.Component)this).transform.position;
+        explosionPosition = this.transform.position;
         Notif.getInstance().Dispatch(this, ApplicationModel.ON_EXPLOSION_HAPPEN);
         colliders = UnityEngine.Physics.OverlapSphere(explosionPosition, explosionRadius);
         foreach (UnityEngine.Collider hitCollider in colliders) {
             // Colliders named "HeadCollider" are skipped and take no damage from the blast.
-            if (((UnityEngine.Object)hitCollider).name == "HeadCollider") {
+            if (hitCollider.name == "HeadCollider") {
                 continue;
             }
             UnityEngine.Vector3 closestPoint;
@@ -33,18 +33,18 @@ public class Explosion : UnityEngine.MonoBehaviour {
             // Damage falls off linearly with distance to the nearest bounds point. With radius 5
             // and damage 150, a collider 2 units away takes (1 - 0.4) * 150 = 90, and one at or
             // beyond the radius takes 0.
-            hitPoints = 1 - ((float)UnityEngine.Mathf.Clamp01(distance / explosionRadius));
+            hitPoints = 1 - UnityEngine.Mathf.Clamp01(distance / explosionRadius);
             hitPoints *= explosionDamage;
-            if (((UnityEngine.Component)hitCollider).gameObject.tag == "Explodable") {
-                ((UnityEngine.Component)((UnityEngine.Component)hitCollider).collider).BroadcastMessage("OnDamage", hitPoints);
-            } else if (((UnityEngine.Component)hitCollider).tag == "Player") {
+            if (hitCollider.gameObject.tag == "Explodable") {
+                hitCollider.collider.BroadcastMessage("OnDamage", hitPoints);
+            } else if (hitCollider.tag == "Player") {
                 Notif.getInstance().Dispatch(this, ApplicationModel.ON_PLAYER_DAMAGED, hitPoints);
             }
             // Zombies are damaged through their ZombieInterface component rather than by a
             // message.
-            if (((UnityEngine.Component)hitCollider).tag == "Zombie") {
+            if (hitCollider.tag == "Zombie") {
                 ZombieInterface zombie;
-                zombie = (ZombieInterface)((UnityEngine.Component)hitCollider).GetComponent(typeof(ZombieInterface));
+                zombie = (ZombieInterface)hitCollider.GetComponent(typeof(ZombieInterface));
                 zombie.OnExplosionHit(hitPoints);
             }
         }
@@ -54,19 +54,19 @@ public class Explosion : UnityEngine.MonoBehaviour {
         colliders = UnityEngine.Physics.OverlapSphere(explosionPosition, explosionRadius);
         foreach (UnityEngine.Collider pushedCollider in colliders) {
             // Zombie-tagged bodies are never pushed; they only take the damage above.
-            if ((bool)((UnityEngine.Object)((UnityEngine.Component)pushedCollider).rigidbody) && ((UnityEngine.Component)pushedCollider).tag != "Zombie") {
-                ((UnityEngine.Component)pushedCollider).rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, 3);
+            if (pushedCollider.rigidbody && pushedCollider.tag != "Zombie") {
+                pushedCollider.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, 3);
             }
         }
-        if ((bool)((UnityEngine.Object)((UnityEngine.Component)this).particleEmitter))
+        if (this.particleEmitter)
         {
-            ((UnityEngine.Component)this).particleEmitter.emit = true;
+            this.particleEmitter.emit = true;
             yield return new UnityEngine.WaitForSeconds(0.5f);
-            ((UnityEngine.Component)this).particleEmitter.emit = false;
+            this.particleEmitter.emit = false;
         }
         // Removal is delayed by explosionTimeout seconds, counted after the 0.5 s emission when an
         // emitter is present.
-        UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject, explosionTimeout);
+        UnityEngine.Object.Destroy(this.gameObject, explosionTimeout);
     }
     public virtual void Main() {
     }

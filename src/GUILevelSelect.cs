@@ -102,7 +102,7 @@ public class GUILevelSelect : MonoBehaviour
 		else if (GUI.Button(new Rect(770, 490, 140, 40), I18n.Get("btPlay"))) {
 			// The game id is set before the coroutine starts, so it is in place before the scene
 			// loads.
-			ApplicationModel.CURRENT_LEVEL_GAME_ID = LevelModel.LEVELS_GAME_ID[(int)id];
+			ApplicationModel.CURRENT_LEVEL_GAME_ID = LevelModel.LEVELS_GAME_ID[id];
 			StartCoroutine(startLevel(LevelModel.LEVELS_SCENES[id]));
 		}	
 		GUI.EndGroup();

@@ -52,7 +52,7 @@ public class GUIPseudo : MonoBehaviour
     {
         while (true)
         {
-            Debug.Log(("I18n.currentLang  " + I18n.currentLang));
+            Debug.Log("I18n.currentLang  " + I18n.currentLang);
             yield return null;
             if (!(I18n.currentLang == string.Empty))
             {
@@ -61,14 +61,14 @@ public class GUIPseudo : MonoBehaviour
         }
         this.playerStats = PlayerStats.Grab();
         this.login = this.playerStats.username;
-        print(("login" + this.login));
+        print("login" + this.login);
         // A saved username skips the prompt, and deactivating it clears POPUP_MODE in OnDisable.
         // An empty name keeps the popup up.
         if (this.login != string.Empty)
             this.show(false);
         else
             ApplicationModel.POPUP_MODE = true;
-        print(("ApplicationModel.POPUP_MODE"+ ApplicationModel.POPUP_MODE));
+        print("ApplicationModel.POPUP_MODE"+ ApplicationModel.POPUP_MODE);
         // Registered only after the language has loaded, so a scene change before then does not
         // destroy this object.
         Notif.getInstance().Add(this, ApplicationModel.ON_LOAD_NEXT_SCENE);

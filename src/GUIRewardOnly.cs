@@ -102,8 +102,8 @@ public class GUIRewardOnly : MonoBehaviour
             this.failSentence = RewardModel.getFailSentence();
         }
         // Posts this run's stats and then the lifetime totals, for both success and failure.
-        base.StartCoroutine(HighScore.PostScores(PlayerStats.instance.username, ApplicationModel.PLAYER_KILLS_COUNT, ApplicationModel.PLAYER_HEADSHOTS_COUNT, ApplicationModel.PLAYER_POINTS, ApplicationModel.CURRENT_LEVEL_GAME_ID));
-        base.StartCoroutine(HighScore.PostUser(PlayerStats.instance.username, PlayerStats.instance.totalKills, PlayerStats.instance.totalHeadshots, PlayerStats.instance.getRealTotalPoints()));
+        StartCoroutine(HighScore.PostScores(PlayerStats.instance.username, ApplicationModel.PLAYER_KILLS_COUNT, ApplicationModel.PLAYER_HEADSHOTS_COUNT, ApplicationModel.PLAYER_POINTS, ApplicationModel.CURRENT_LEVEL_GAME_ID));
+        StartCoroutine(HighScore.PostUser(PlayerStats.instance.username, PlayerStats.instance.totalKills, PlayerStats.instance.totalHeadshots, PlayerStats.instance.getRealTotalPoints()));
     }
 
     public virtual void show(bool value)

@@ -259,12 +259,12 @@ public class GUIStore : MonoBehaviour
     public virtual void CreateItem(int id, float posX, float posY, float height)
     {
         GUI.BeginGroup(new Rect(posX, posY, 920, height));
-        GUI.Box(new Rect(0, 0, 920, height), WeaponModel.WEAPONS_NAMES[(int)id]);
+        GUI.Box(new Rect(0, 0, 920, height), WeaponModel.WEAPONS_NAMES[id]);
         var texture = Resources.Load("weapons/" + WeaponModel.WEAPONS_THUMBS[id]) as Texture;
         // Weapon thumbnails are drawn at 70% size.
         GUI.DrawTexture(new Rect(-20, 40, texture.width * 0.7f, texture.height * 0.7f), texture);
 
-        GUI.Label(new Rect(300, 40, 400, 110), I18n.Get(WeaponModel.WEAPONS_DETAILS[(int)id]), this.textStyle);
+        GUI.Label(new Rect(300, 40, 400, 110), I18n.Get(WeaponModel.WEAPONS_DETAILS[id]), this.textStyle);
 
         if (!PlayerStats.instance.unlockedWeapons[id])
         {
@@ -283,7 +283,7 @@ public class GUIStore : MonoBehaviour
 
     public virtual void alertButtonClickedEvent(string positiveButton)
     {
-        Debug.Log(("alertButtonClickedEvent: " + positiveButton));
+        Debug.Log("alertButtonClickedEvent: " + positiveButton);
         // The clicked button is identified by its localized label, so these labels must differ in
         // the current language. Both money labels start a billing purchase.
         if (positiveButton == I18n.Get("btBuyWithMoney2") || positiveButton == I18n.Get("btBuyWithMoney"))

@@ -47,7 +47,7 @@ public class LightBlink : MonoBehaviour
         if (!(Time.time >= lastworking + workingDuration))
         {
             thelight.intensity = UnityEngine.Random.Range(min, max);
-            if ((UnityEngine.Object)godLight)
+            if (godLight)
             {
                 godLight.gameObject.SetActive(true);
                 // The child's _Bias gets its own draw, doubled: with min 0 and max 1 it ranges 0

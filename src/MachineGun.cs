@@ -22,20 +22,20 @@ public class MachineGun : UnityEngine.MonoBehaviour {
     /// </summary>
     private float muzzleDisplayTIme;
     public MachineGun() {
-        range = (float)100;
-        fireRate = (float)0.1;
-        force = (float)10;
-        damage = (float)5;
+        range = 100f;
+        fireRate = 0.1f;
+        force = 10f;
+        damage = 5f;
         bulletsPerClip = 40;
         clips = 20;
         reloadTime = 1;
-        muzzleDisplayTIme = (float)0.05;
+        muzzleDisplayTIme = 0.05f;
     }
     public virtual void Start() {
         // GetComponentInChildren also checks this object itself. The emitter is optional.
-        hitParticles = (UnityEngine.ParticleEmitter)((UnityEngine.Component)this).GetComponentInChildren(typeof(UnityEngine.ParticleEmitter));
-        UnityEngine.Debug.Log((("hitParticles " + hitParticles) as string));
-        if ((bool)((UnityEngine.Object)hitParticles))
+        hitParticles = (UnityEngine.ParticleEmitter)this.GetComponentInChildren(typeof(UnityEngine.ParticleEmitter));
+        UnityEngine.Debug.Log("hitParticles " + hitParticles);
+        if (hitParticles)
         {
             // Emission is switched off so particles appear only through Emit() on hits.
             hitParticles.emit = false;
@@ -49,7 +49,7 @@ public class MachineGun : UnityEngine.MonoBehaviour {
     public virtual void LateUpdate() {
         bool isActive;
         isActive = true;
-        if ((bool)((UnityEngine.Object)muzzleFlash) && muzzleFlash.activeSelf == isActive) {
+        if (muzzleFlash && muzzleFlash.activeSelf == isActive) {
             if (UnityEngine.Time.time > (lastFire + muzzleDisplayTIme)) {
                 muzzleFlash.SetActive(false);
             }
@@ -73,42 +73,42 @@ public class MachineGun : UnityEngine.MonoBehaviour {
     public virtual void FireOneShot() {
         UnityEngine.Vector3 direction;
         UnityEngine.RaycastHit hit = default(UnityEngine.RaycastHit);
-        direction = ((UnityEngine.Component)this).transform.TransformDirection(UnityEngine.Vector3.forward);
-        ((UnityEngine.Component)((UnityEngine.Component)this).transform.GetChild(0)).animation.Play("Fire");
-        ((UnityEngine.Component)this).audio.pitch = iTween.SOUND_PITCH;
-        ((UnityEngine.Component)this).audio.PlayOneShot(shotSound);
-        if ((bool)((UnityEngine.Object)muzzleFlash))
+        direction = this.transform.TransformDirection(UnityEngine.Vector3.forward);
+        this.transform.GetChild(0).animation.Play("Fire");
+        this.audio.pitch = iTween.SOUND_PITCH;
+        this.audio.PlayOneShot(shotSound);
+        if (muzzleFlash)
         {
             muzzleFlash.SetActive(true);
         }
         // The ray starts at this transform's position and follows its local forward.
-        if (UnityEngine.Physics.Raycast(((UnityEngine.Component)this).transform.position, direction, out hit, range)) {
-            UnityEngine.Debug.Log((("hit " + hit.rigidbody) as string));
-            if ((bool)((UnityEngine.Object)hit.rigidbody))
+        if (UnityEngine.Physics.Raycast(this.transform.position, direction, out hit, range)) {
+            UnityEngine.Debug.Log("hit " + hit.rigidbody);
+            if (hit.rigidbody)
             {
                 hit.rigidbody.AddForceAtPosition(force * direction, hit.point);
             }
-            if ((bool)((UnityEngine.Object)hitParticles))
+            if (hitParticles)
             {
-                ((UnityEngine.Component)hitParticles).transform.position = hit.point;
-                ((UnityEngine.Component)hitParticles).transform.rotation = UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.up, hit.normal);
+                hitParticles.transform.position = hit.point;
+                hitParticles.transform.rotation = UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.up, hit.normal);
                 hitParticles.Emit();
             }
-            ((UnityEngine.Component)hit.collider).SendMessageUpwards("ApplyDamage", damage, UnityEngine.SendMessageOptions.DontRequireReceiver);
+            hit.collider.SendMessageUpwards("ApplyDamage", damage, UnityEngine.SendMessageOptions.DontRequireReceiver);
             // Zombies take bullets through their ZombieInterface, on the body or its child HeadCollider.
             UnityEngine.Component zombie = hit.collider.GetComponent(typeof(ZombieInterface)) ?? (hit.transform.parent ? hit.transform.parent.GetComponent(typeof(ZombieInterface)) : null);
-            if ((bool)((UnityEngine.Object)zombie)) ((ZombieInterface)zombie).OnBulletHit(damage, hit, new UnityEngine.Ray(((UnityEngine.Component)this).transform.position, direction));
+            if (zombie) ((ZombieInterface)zombie).OnBulletHit(damage, hit, new UnityEngine.Ray(this.transform.position, direction));
         }
         // A bullet is spent whether or not the ray hits anything.
         bulletsLeft--;
-        ((UnityEngine.Behaviour)this).enabled = true;
+        this.enabled = true;
         // Reload starts only here, on the shot that empties the clip.
         if (bulletsLeft == 0) {
-            StartCoroutine_Auto(Reload());
+            StartCoroutine(Reload());
         }
     }
     public virtual System.Collections.IEnumerator Reload() {
-        ((UnityEngine.Component)((UnityEngine.Component)this).transform.GetChild(0)).animation.Play("Reload");
+        this.transform.GetChild(0).animation.Play("Reload");
         yield return new UnityEngine.WaitForSeconds(reloadTime);
         // With no clips left, bulletsLeft stays 0 and Fire keeps returning early. With the
         // defaults the gun fires 40 + 20 * 40 = 840 shots in total.

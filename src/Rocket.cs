@@ -10,16 +10,16 @@ public class Rocket : UnityEngine.MonoBehaviour {
     public UnityEngine.AudioClip[] missileSounds;
     public UnityEngine.GameObject impact;
     public Rocket() {
-        timeOut = (float)5;
+        timeOut = 5f;
     }
     /// <summary>
     /// missileSounds needs at least one clip. The integer Random.Range excludes its upper bound, so
     /// the index stays valid.
     /// </summary>
     public virtual void Start() {
-        ((UnityEngine.Component)this).audio.clip = missileSounds[UnityEngine.Random.Range(0, missileSounds.Length)];
-        ((UnityEngine.Component)this).audio.pitch = iTween.SOUND_PITCH;
-        ((UnityEngine.Component)this).audio.Play();
+        this.audio.clip = missileSounds[UnityEngine.Random.Range(0, missileSounds.Length)];
+        this.audio.pitch = iTween.SOUND_PITCH;
+        this.audio.Play();
         // This is the fallback removal when nothing is hit within timeOut seconds.
         Invoke("Kill", timeOut);
     }
@@ -27,20 +27,20 @@ public class Rocket : UnityEngine.MonoBehaviour {
         UnityEngine.ContactPoint contact;
         UnityEngine.Quaternion rot;
         UnityEngine.Quaternion impactPointRot;
-        UnityEngine.MonoBehaviour.print(("ROCKET OnCollisionEnter " + collision));
+        UnityEngine.MonoBehaviour.print("ROCKET OnCollisionEnter " + collision);
         // Contact with the object named FPSCamera is ignored, so the rocket keeps flying.
-        if (((UnityEngine.Object)collision.gameObject).name == "FPSCamera") {
+        if (collision.gameObject.name == "FPSCamera") {
             return;
         }
-        UnityEngine.MonoBehaviour.print(("collider " + collision.gameObject));
-        UnityEngine.MonoBehaviour.print(("collider " + ((UnityEngine.Object)collision.gameObject).name));
+        UnityEngine.MonoBehaviour.print("collider " + collision.gameObject);
+        UnityEngine.MonoBehaviour.print("collider " + collision.gameObject.name);
         contact = collision.contacts[0];
         // The explosion's up axis follows the surface normal. The impact object's forward axis
         // follows it too.
         rot = UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.up, contact.normal);
         impactPointRot = UnityEngine.Quaternion.FromToRotation(UnityEngine.Vector3.forward, contact.normal);
         UnityEngine.Object.Instantiate(explosion, contact.point, rot);
-        if ((bool)((UnityEngine.Object)impact))
+        if (impact)
         {
             UnityEngine.GameObject imp = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(impact, contact.point, impactPointRot);
         }
@@ -52,14 +52,14 @@ public class Rocket : UnityEngine.MonoBehaviour {
     /// </summary>
     public virtual void Kill() {
         UnityEngine.ParticleEmitter emitter;
-        emitter = (UnityEngine.ParticleEmitter)((UnityEngine.Component)this).GetComponentInChildren(typeof(UnityEngine.ParticleEmitter));
-        if ((bool)((UnityEngine.Object)emitter))
+        emitter = (UnityEngine.ParticleEmitter)this.GetComponentInChildren(typeof(UnityEngine.ParticleEmitter));
+        if (emitter)
         {
             emitter.emit = false;
         }
-        ((UnityEngine.Component)this).audio.Stop();
-        ((UnityEngine.Component)this).transform.DetachChildren();
-        UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject);
+        this.audio.Stop();
+        this.transform.DetachChildren();
+        UnityEngine.Object.Destroy(this.gameObject);
     }
     public virtual void Main() {
     }

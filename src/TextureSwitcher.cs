@@ -26,7 +26,7 @@ public class TextureSwitcher : MonoBehaviour
     public virtual void SetTexture()
     {
         print("SWITCH TEXTURE " + textureSelected);
-        if (textures.Length > 0) ((UnityEngine.Transform)this.transform).renderer.material.SetTexture("_MainTex", textures[textureSelected]);
+        if (textures.Length > 0) this.transform.renderer.material.SetTexture("_MainTex", textures[textureSelected]);
     }
 
     public virtual void Main()

@@ -7,16 +7,16 @@ public class WeaponsManager : UnityEngine.MonoBehaviour {
         Notif.getInstance().Add(this, ApplicationModel.ON_CLICK_FIRE);
     }
     public virtual void OnClickFire(Notification n) {
-        ((UnityEngine.Component)this).BroadcastMessage("Fire");
+        this.BroadcastMessage("Fire");
     }
     public virtual void Update() {
         // GetButton is true every frame the button is held, so Fire is broadcast each frame.
         // MachineGun limits itself by fireRate.
         if (UnityEngine.Input.GetButton("Fire1")) {
-            ((UnityEngine.Component)this).BroadcastMessage("Fire");
+            this.BroadcastMessage("Fire");
         }
         if (UnityEngine.Input.GetButtonUp("Fire1")) {
-            ((UnityEngine.Component)this).BroadcastMessage("FireStop");
+            this.BroadcastMessage("FireStop");
         }
         // Keys 1 to 3 select children 0 to 2, and only the first pressed key in this order counts
         // each frame.
@@ -39,11 +39,11 @@ public class WeaponsManager : UnityEngine.MonoBehaviour {
     public virtual void SelectWeapon(int index) {
         int i;
         i = 0;
-        while (i < ((UnityEngine.Component)this).transform.childCount) {
+        while (i < this.transform.childCount) {
             if (i == index) {
-                ((UnityEngine.Component)((UnityEngine.Component)this).transform.GetChild(i)).gameObject.SetActive(true);
+                this.transform.GetChild(i).gameObject.SetActive(true);
             } else {
-                ((UnityEngine.Component)((UnityEngine.Component)this).transform.GetChild(i)).gameObject.SetActive(false);
+                this.transform.GetChild(i).gameObject.SetActive(false);
             }
             i++;
         }
