@@ -8,7 +8,7 @@ public class BloodReceiver : MonoBehaviour
 	public AudioClip[] bloodSounds ;
 
 	public  virtual  void CreateBlood ( RaycastHit hit  ) 	{
-		if ( (((object)hit)!=null) && (bloodSparkle!=null) )
+		if (bloodSparkle!=null)
 		{
 			Quaternion rotation = Quaternion.FromToRotation(Vector3.forward, hit.normal);
 			GameObject go = (GameObject)(Object.Instantiate(bloodSparkle, hit.point, rotation));

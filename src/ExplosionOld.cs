@@ -19,34 +19,27 @@ public class ExplosionOld : UnityEngine.MonoBehaviour {
         Notif.getInstance().Dispatch(this, ApplicationModel.ON_EXPLOSION_HAPPEN);
         explosionPosition = this.transform.position;
         colliders = UnityEngine.Physics.OverlapSphere(explosionPosition, explosionRadius);
-        int index = 0;
-        UnityEngine.Collider[] hitColliders;
-        hitColliders = colliders;
-        for (int count = hitColliders.Length; index < count; index++) {
+        for (int index = 0; index < colliders.Length; index++) {
             // Null entries in the overlap result are skipped.
-            if (!hitColliders[index]) {
+            if (!colliders[index]) {
                 continue;
             }
             {
                 // Colliders without a rigidbody get neither force nor damage.
-                if (hitColliders[index].rigidbody) {
-                    hitColliders[index].rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, 3);
+                if (colliders[index].rigidbody) {
+                    colliders[index].rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, 3);
                     UnityEngine.Vector3 closestPoint;
                     float distance;
                     float hitPoints;
                     // Distance is measured to the rigidbody's bounds. With radius 5 and damage
                     // 100, a point 1 unit away gives (1 - 0.2) * 100 = 80.
-                    closestPoint = hitColliders[index].rigidbody.ClosestPointOnBounds(explosionPosition);
+                    closestPoint = colliders[index].rigidbody.ClosestPointOnBounds(explosionPosition);
                     distance = UnityEngine.Vector3.Distance(closestPoint, explosionPosition);
                     hitPoints = 1 - UnityEngine.Mathf.Clamp01(distance / explosionRadius);
                     // Damage goes out as ApplyDamage sent up the hierarchy from the rigidbody, and
                     // objects without a receiver are ignored.
                     hitPoints *= explosionDamage;
-                    UnityScript.Lang.Array temp;
-                    temp = new UnityScript.Lang.Array();
-                    temp[0] = hitPoints;
-                    temp[1] = hitColliders[index];
-                    hitColliders[index].rigidbody.SendMessageUpwards("ApplyDamage", hitPoints, UnityEngine.SendMessageOptions.DontRequireReceiver);
+                    colliders[index].rigidbody.SendMessageUpwards("ApplyDamage", hitPoints, UnityEngine.SendMessageOptions.DontRequireReceiver);
                 }
             }
         }

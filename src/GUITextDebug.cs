@@ -16,9 +16,8 @@ public class GUITextDebug : MonoBehaviour
         Vector2 offset = this.guiTexte.pixelOffset;
         offset.x = -(Screen.width * 0.5f) + 40;
         this.guiTexte.pixelOffset = offset;
-        float py = (Screen.height * 0.5f) - 40;
         offset = this.guiTexte.pixelOffset;
-        offset.y = py;
+        offset.y = (Screen.height * 0.5f) - 40;
         this.guiTexte.pixelOffset = offset;
     }
 

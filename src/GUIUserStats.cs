@@ -20,9 +20,8 @@ public class GUIUserStats : MonoBehaviour
 
   public virtual void  OnGUI()
   {
-    bool trueAux = true;
     // Nothing is drawn while a popup is open, so the bar never covers it.
-    if (ApplicationModel.POPUP_MODE == trueAux)
+    if (ApplicationModel.POPUP_MODE == true)
     {
       return;
     }

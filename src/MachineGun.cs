@@ -47,9 +47,7 @@ public class MachineGun : UnityEngine.MonoBehaviour {
     /// shot, so with 0.05 it shows for at least 0.05 s.
     /// </summary>
     public virtual void LateUpdate() {
-        bool isActive;
-        isActive = true;
-        if (muzzleFlash && muzzleFlash.activeSelf == isActive) {
+        if (muzzleFlash && muzzleFlash.activeSelf) {
             if (UnityEngine.Time.time > (lastFire + muzzleDisplayTIme)) {
                 muzzleFlash.SetActive(false);
             }

@@ -113,9 +113,8 @@ public class MyJoystick : MonoBehaviour
 		alreadyLatchedFingerId = -1;
 		position = Vector2.zero;
 		fingerDownPos = Vector2.zero;
-		float tmpColor = 0f;
 		Color color = joystickGui.color;
-		color.a = tmpColor;
+		color.a = 0f;
 		joystickGui.color = color;
 	}
 	
@@ -175,9 +174,8 @@ public class MyJoystick : MonoBehaviour
 					if (IsFingerDown() == false || (lastFingerId != touch.fingerId))
 					{
 						//A new touch
-						float tmpColor = 1f;
 						Color color = joystickGui.color;
-						color.a = tmpColor;
+						color.a = 1f;
 						joystickGui.color = color;
 						if (touchPad)
 						{
@@ -221,24 +219,20 @@ public class MyJoystick : MonoBehaviour
 							yOffset = fingerDownPos.y - touch.position.y;
 							xNew = joystickRadius / dist * xOffset;
 							yNew = joystickRadius / dist * yOffset;
-							float tmpPixelInset = fingerDownPos.x - xNew - ((float)joystickTexture.width) * 0.5f;
 							Rect pixelInset = joystickGui.pixelInset;
-							pixelInset.x = tmpPixelInset;
+							pixelInset.x = fingerDownPos.x - xNew - joystickTexture.width * 0.5f;
 							joystickGui.pixelInset = pixelInset;
-							float tmpPixelInset1 = fingerDownPos.y - yNew - ((float)joystickTexture.height) * 0.5f;
 							Rect pixelInset1 = joystickGui.pixelInset;
-							pixelInset1.y = tmpPixelInset1;
+							pixelInset1.y = fingerDownPos.y - yNew - joystickTexture.height * 0.5f;
 							joystickGui.pixelInset = pixelInset1;
 						}
 						else
 						{
-							float tmpPixelInset2 = touch.position.x - ((float)joystickTexture.width) * 0.5f;
 							Rect pixelInset2 = joystickGui.pixelInset;
-							pixelInset2.x = tmpPixelInset2;
+							pixelInset2.x = touch.position.x - joystickTexture.width * 0.5f;
 							joystickGui.pixelInset = pixelInset2;
-							float tmpPixelInset3 = touch.position.y - ((float)joystickTexture.height) * 0.5f;
 							Rect pixelInset3 = joystickGui.pixelInset;
-							pixelInset3.y = tmpPixelInset3;
+							pixelInset3.y = touch.position.y - joystickTexture.height * 0.5f;
 							joystickGui.pixelInset = pixelInset3;
 						}
 					}

@@ -8,12 +8,8 @@ public class MyJoystickModel : MonoBehaviour
 	private static int index  =  0;
 	
 	public  static int Register (  )	{
-		int index1;
-		
 		// Returns the current counter, then advances it; the first call gives 0.
-		index =( index1=index)+1;
-		
-		return index1;
+		return index++;
 	}
 
 	[System.NonSerializedAttribute]

@@ -42,7 +42,7 @@ public class Rocket : UnityEngine.MonoBehaviour {
         UnityEngine.Object.Instantiate(explosion, contact.point, rot);
         if (impact)
         {
-            UnityEngine.GameObject imp = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(impact, contact.point, impactPointRot);
+            UnityEngine.Object.Instantiate(impact, contact.point, impactPointRot);
         }
         Kill();
     }

@@ -38,9 +38,8 @@ public class SlowDownButton : MonoBehaviour
 
   public virtual void  Update()
   {
-    bool trueAux = true;
     // No taps count while a popup is open or no bullets remain.
-    if (ApplicationModel.PLAYER_BULLET_REMAINING < 1 || ApplicationModel.POPUP_MODE == trueAux) {return;}
+    if (ApplicationModel.PLAYER_BULLET_REMAINING < 1 || ApplicationModel.POPUP_MODE == true) {return;}
 
     // Finger gets the unflipped guiRect.
     finger.Update(guiRect);

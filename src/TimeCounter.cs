@@ -49,7 +49,7 @@ public class TimeCounter : MonoBehaviour
     var levelData = n.data as int[];
     // Data is an int[] where index 3 equals 1 for premium levels. Only those show and run the
     // timer.
-    var premiumLevel = levelData[3] == 1 ? true : false;
+    var premiumLevel = levelData[3] == 1;
 
     if (premiumLevel == true)
     {
@@ -64,14 +64,13 @@ public class TimeCounter : MonoBehaviour
 
   public virtual void  OnGUI()
   {
-    bool trueAux = true;
     if (!show)
     {
       return;
     }
 
     GUI.Label(new Rect(Screen.width * 0.5f - 100, 120, 200, 50), t.GetFormattedTime(1), middleTextStyle);
-    if (t.doneCallback == trueAux)
+    if (t.doneCallback == true)
     {
       // Cleared before dispatch, so ON_TIME_OUT fires once.
       show = false;

@@ -9,8 +9,7 @@ public class Touch2MouseDown : MonoBehaviour
   /// </summary>
   public virtual void  Update()
 {
-    bool trueAux = true;
-    if (ApplicationModel.POPUP_MODE == trueAux) {return;}
+    if (ApplicationModel.POPUP_MODE == true) {return;}
 
     RaycastHit hit;
     hit = new RaycastHit();

@@ -91,10 +91,9 @@ public class ZombieAnimation : MonoBehaviour
 
 	public virtual float CrossFadeAnim(string animName, bool canCrossFadeSameAnim)
 	{
-		bool flag = true;
 		// Replaying the clip that is already playing needs the queued PlayNow crossfade. A plain
 		// CrossFade to the same clip would not restart it.
-		if (canCrossFadeSameAnim && currentAnim == animName && transform.GetChild(0).animation.isPlaying == flag)
+		if (canCrossFadeSameAnim && currentAnim == animName && transform.GetChild(0).animation.isPlaying)
 			transform.GetChild(0).animation.CrossFadeQueued(animName, 0.3f, QueueMode.PlayNow);
 		else transform.GetChild(0).animation.CrossFade(animName);
 

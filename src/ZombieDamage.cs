@@ -39,7 +39,7 @@ public class ZombieDamage : MonoBehaviour
 	public  virtual  void OnDamage ( float damage , RaycastHit hit , Ray ray  )  {
 	    // A hit on the child named HeadCollider kills at once, whatever hitPoints remain, and
 	    // leaves the headless corpse.
-	    if ( ((object)hit)!=null &&( hit.collider!=null &&( hit.collider . name   ==   "HeadCollider" ) ) )
+	    if (hit.collider!=null && hit.collider.name == "HeadCollider")
 		{
 			isHeadShot = true;
 			Detonate(deadReplacementNoHead);
