@@ -17,8 +17,4 @@ public class AutoDestroy : MonoBehaviour
         // later.
         UnityEngine.Object.Destroy(this.gameObject, this.timeout);
     }
-
-    public virtual void Main()
-    {
-    }
 }

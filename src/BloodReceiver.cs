@@ -19,7 +19,4 @@ public class BloodReceiver : MonoBehaviour
 		}
 	}
 
-	public  virtual  void Main (  )  {
-	}
-
 }

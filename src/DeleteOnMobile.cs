@@ -28,8 +28,4 @@ public class DeleteOnMobile : MonoBehaviour
             UnityEngine.Object.Destroy((UnityEngine.Object)obj);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -56,8 +56,4 @@ public class ExplodableObject : MonoBehaviour
             particleEmitter.transform.parent = null;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

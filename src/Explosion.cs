@@ -68,6 +68,4 @@ public class Explosion : UnityEngine.MonoBehaviour {
         // emitter is present.
         UnityEngine.Object.Destroy(this.gameObject, explosionTimeout);
     }
-    public virtual void Main() {
-    }
 }

@@ -52,6 +52,4 @@ public class ExplosionOld : UnityEngine.MonoBehaviour {
         // Removal is delayed by explosionTime seconds after any particle emission.
         UnityEngine.Object.Destroy(this.gameObject, explosionTime);
     }
-    public virtual void Main() {
-    }
 }

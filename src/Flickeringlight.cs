@@ -31,6 +31,4 @@ public class Flickeringlight : UnityEngine.MonoBehaviour {
             this.renderer.material.SetColor("_TintColor", new UnityEngine.Color(initialColor.r * flicker, initialColor.g * flicker, initialColor.b * flicker));
         }
     }
-    public virtual void Main() {
-    }
 }

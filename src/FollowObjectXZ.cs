@@ -11,8 +11,4 @@ public class FollowObjectXZ : MonoBehaviour
         // Copies the target's X and Z and keeps this object's own height; target must be assigned.
         this.transform.position = new Vector3(target.position.x, this.transform.position.y, target.position.z);
     }
-
-    public virtual void Main()
-    {
-    }
 }

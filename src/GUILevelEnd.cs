@@ -163,7 +163,4 @@ public class GUILevelEnd : MonoBehaviour {
         enabled = value;
     }
 
-    public virtual void Main() {
-    }
-
 }

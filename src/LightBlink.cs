@@ -76,8 +76,4 @@ public class LightBlink : MonoBehaviour
             else { lastflickering = Time.time; flickeringDuration = UnityEngine.Random.value * 4; }
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

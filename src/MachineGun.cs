@@ -118,6 +118,4 @@ public class MachineGun : UnityEngine.MonoBehaviour {
     public virtual int GetBulletsLeft() {
         return bulletsLeft;
     }
-    public virtual void Main() {
-    }
 }

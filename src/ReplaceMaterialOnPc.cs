@@ -8,8 +8,4 @@ public class ReplaceMaterialOnPc : MonoBehaviour
     /// Serialized so PcMaterial can be set in the Inspector.
     /// </summary>
     public Material PcMaterial;
-
-    public virtual void Main()
-    {
-    }
 }

@@ -61,6 +61,4 @@ public class Rocket : UnityEngine.MonoBehaviour {
         this.transform.DetachChildren();
         UnityEngine.Object.Destroy(this.gameObject);
     }
-    public virtual void Main() {
-    }
 }

@@ -32,6 +32,4 @@ public class ShotGun : UnityEngine.MonoBehaviour {
         this.audio.pitch = iTween.SOUND_PITCH;
         this.audio.PlayOneShot(reloadSound);
     }
-    public virtual void Main() {
-    }
 }

@@ -18,8 +18,4 @@ public class SpawnerTrigger : MonoBehaviour
     public virtual void OnCollideEnter()
     {
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -28,8 +28,4 @@ public class TextureSwitcher : MonoBehaviour
         print("SWITCH TEXTURE " + textureSelected);
         if (textures.Length > 0) this.transform.renderer.material.SetTexture("_MainTex", textures[textureSelected]);
     }
-
-    public virtual void Main()
-    {
-    }
 }

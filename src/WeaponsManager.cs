@@ -1,7 +1,5 @@
 [System.Serializable]
 public class WeaponsManager : UnityEngine.MonoBehaviour {
-    public WeaponsManager() {
-    }
     public virtual void Start() {
         SelectWeapon(0);
         Notif.getInstance().Add(this, ApplicationModel.ON_CLICK_FIRE);
@@ -47,7 +45,5 @@ public class WeaponsManager : UnityEngine.MonoBehaviour {
             }
             i++;
         }
-    }
-    public virtual void Main() {
     }
 }

@@ -120,8 +120,4 @@ public class ZombieAnimation : MonoBehaviour
 	public virtual void SetSpeed(float speed)
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }

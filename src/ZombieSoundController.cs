@@ -55,8 +55,4 @@ public class ZombieSoundController : MonoBehaviour
 		audio.pitch = iTween.SOUND_PITCH;
 		audio.Play();
 	}
-
-	public virtual void Main()
-	{
-	}
 }
