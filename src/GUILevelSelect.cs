@@ -81,7 +81,7 @@ public class GUILevelSelect : MonoBehaviour
 	public virtual void CreateLevelItem(int id,  float posX, float posY, float width)
 	{
 		GUI.BeginGroup(new Rect(posX, posY, width, 540));
-		GUI.Label(new Rect(0, 24, 920, 30), LevelModel.LEVELS_NAMES[id], titleStyle);
+		GUI.Label(new Rect(0, 24, width, 30), LevelModel.LEVELS_NAMES[id], titleStyle);
 		Texture tex = (Texture)Resources.Load("levels/"+LevelModel.LEVELS_BIG_THUMBS[id]);
 		GUI.DrawTexture(new Rect(0,45,tex.width, tex.height), tex);
 		GUI.Label(new Rect(400, 55, 500, 130), I18n.Get(LevelModel.LEVELS_DETAILS[id]), textStyle);		

@@ -64,7 +64,7 @@ public class CombatTests : SceneTest
 
     static object Kills() { return (ApplicationModel.PLAYER_KILLS_COUNT, ApplicationModel.PLAYER_HEADSHOTS_COUNT, ApplicationModel.PLAYER_PERFECT_HEADSHOTS_COUNT); }
 
-    // Job 23: key 2 selects weapon 2 only; after key 1 held Fire1 fires the gun once a fireRate at
+    // Key 2 selects weapon 2 only; after key 1 held Fire1 fires the gun once a fireRate at
     // most; its ray pushes and sparks the crate.
     [Fact]
     public void KeysSelectAWeaponAndFire1ShootsAtItsRatePushingAndSparking()
@@ -87,7 +87,7 @@ public class CombatTests : SceneTest
         Assert.True(crate.velocity.z > 0);
     }
 
-    // Job 23's rules: no shot while an empty clip reloads; refilled after reloadTime while clips
+    // No shot while an empty clip reloads; refilled after reloadTime while clips
     // remain; with none left the gun stays empty.
     [Fact]
     public void AnEmptyClipReloadsWhileClipsRemain()
@@ -104,7 +104,7 @@ public class CombatTests : SceneTest
         Assert.Equal(6, Shots(gun));
     }
 
-    // Job 24: ON_PLAYER_FIRE plays the shotgun's "Fire", then its reload sound 0.2 s later.
+    // ON_PLAYER_FIRE plays the shotgun's "Fire", then its reload sound 0.2 s later.
     [Fact]
     public void PlayerFirePlaysFireThenTheReloadSound()
     {
@@ -121,7 +121,7 @@ public class CombatTests : SceneTest
         Assert.Equal(new[] { gun.reloadSound }, gun.audio.played);
     }
 
-    // Job 25: a rocket sounds, passes the FPSCamera, on the wall leaves an explosion and an impact
+    // A rocket sounds, passes the FPSCamera, on the wall leaves an explosion and an impact
     // and goes; one hitting nothing goes after its timeOut.
     [Fact]
     public void ARocketExplodesOnAHitButTheCameraOrTimesOut()
@@ -149,7 +149,7 @@ public class CombatTests : SceneTest
         Assert.False(missing);
     }
 
-    // Job 26: damage falls off: 90 to the explodable 2 away, 75 to the player 2.5 away (health 25),
+    // Damage falls off: 90 to the explodable 2 away, 75 to the player 2.5 away (health 25),
     // 30 to the zombie 4 away, none via its HeadCollider; both blasts push all but zombies; both go.
     [Fact]
     public void ExplosionsDamageByDistancePushAllButZombiesAndGo()
@@ -173,7 +173,7 @@ public class CombatTests : SceneTest
         Assert.False(blast || old);
     }
 
-    // Job 27: damage to 0 starts the emitter; after the delay an explosion, a wreck moving on, the
+    // Damage to 0 starts the emitter; after the delay an explosion, a wreck moving on, the
     // emitter detached and stopped.
     [Fact]
     public void AnExplodableDetonatesAfterItsDelay()
@@ -196,7 +196,7 @@ public class CombatTests : SceneTest
         Assert.True(!barrel && fire && !fire.emit && fire.transform.parent == null);
     }
 
-    // Job 28: an explosion only damages; a body bullet damages with blood and sound, at 0 kills:
+    // An explosion only damages; a body bullet damages with blood and sound, at 0 kills:
     // a body kill (reason 1) is counted, the corpse takes the zombie's place and pose.
     [Fact]
     public void BulletsBleedAndKillIntoAPosedCorpseExplosionsOnlyDamage()
@@ -217,7 +217,7 @@ public class CombatTests : SceneTest
         Assert.True(corpse.forward == Vector3.right && corpse.Find("HeadCollider").position == new Vector3(0, 1.5f, 5));
     }
 
-    // Job 28's rules: a head hit kills at once, with blood and sound, into the headless corpse:
+    // A head hit kills at once, with blood and sound, into the headless corpse:
     // after a body hit a headshot (reason 2), as the first hit a perfect one (3).
     [Fact]
     public void AHeadHitKillsAtOnceAsAHeadshotOrFirstAPerfectOne()
@@ -235,7 +235,7 @@ public class CombatTests : SceneTest
         Assert.Equal((2, 3, 6), (Count("NoHead(Clone)"), Count("Blood(Clone)"), Count("One shot audio")));
     }
 
-    // Job 29: WakeUp holds its clip, then the zombie is awake; idle, walk, run and shoot play and
+    // WakeUp holds its clip, then the zombie is awake; idle, walk, run and shoot play and
     // give their lengths; a pause stops them.
     [Fact]
     public void AZombieWakesUpPlaysItsMovesAndStopsOnPause()
@@ -257,7 +257,7 @@ public class CombatTests : SceneTest
         Assert.Null(model.playing);
     }
 
-    // Job 30: a zombie cries when running (not walking, not over a cry), bites and attacks; hit
+    // A zombie cries when running (not walking, not over a cry), bites and attacks; hit
     // and die sounds play apart.
     [Fact]
     public void AZombieCriesWhileRunningAndPlaysItsSounds()
@@ -284,7 +284,7 @@ public class CombatTests : SceneTest
         Assert.Equal(2, Count("One shot audio"));
     }
 
-    // Job 31: the agent walks toward its target for the 10 frames Space is held, not the others.
+    // The agent walks toward its target for the 10 frames Space is held, not the others.
     [Fact]
     public void TheAgentMovesOnlyWhileSpaceIsHeld()
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 public class FadeTests : SceneTest
 {
-    // Job 12: a fade-in plays on ON_FADE_TO_SCENE and loads the named scene at its end; one with
+    // A fade-in plays on ON_FADE_TO_SCENE and loads the named scene at its end; one with
     // no scene to load removes itself.
     [Fact]
     public void FadeToSceneLoadsTheSceneAndASceneLessFadeRemovesItself()

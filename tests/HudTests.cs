@@ -23,7 +23,7 @@ public class HudTests : SceneTest
         return counter;
     }
 
-    // Job 15: a premium level shows its countdown; running out sends ON_TIME_OUT once, hides it
+    // A premium level shows its countdown; running out sends ON_TIME_OUT once, hides it
     // and ends the game; the pinup stops it and completes the level.
     [Fact]
     public void PremiumLevelCountsDownTimesOutOnceAndThePinupCompletesTheLevel()
@@ -71,7 +71,7 @@ public class HudTests : SceneTest
         }
     }
 
-    // Job 16: the current goal slides in at start and out after sleepTIme; ON_ACHIEVEMENT slides
+    // The current goal slides in at start and out after sleepTIme; ON_ACHIEVEMENT slides
     // its text in and out the same way.
     [Fact]
     public void GoalBarSlidesTheGoalAndEachAchievementInAndOut()
@@ -94,7 +94,7 @@ public class HudTests : SceneTest
         Assert.Equal(0, GroupWidth());
     }
 
-    // Job 17: the two start tips scroll into the one-line window in turn, then out; ON_TIP
+    // The two start tips scroll into the one-line window in turn, then out; ON_TIP
     // scrolls a new one in.
     [Fact]
     public void StartTipsScrollInTurnAndATipNotificationAddsOne()
@@ -113,7 +113,7 @@ public class HudTests : SceneTest
         Assert.Equal("Grab the shotgun", Line());
     }
 
-    // Job 18: crosshair centred, scope between ZoomIn and ZoomOut, loading text while loading,
+    // Crosshair centred, scope between ZoomIn and ZoomOut, loading text while loading,
     // debug text until the next Update.
     [Fact]
     public void OverlaysDrawWhileTheirStateAsks()
@@ -140,7 +140,7 @@ public class HudTests : SceneTest
         Assert.Equal("", debug.guiText.text);
     }
 
-    // Job 22 and its rules: a drag gives -1..1 clamped, the knob stays on its radius, a finger on
+    // A drag gives -1..1 clamped, the knob stays on its radius, a finger on
     // one stick is not taken by the other, a touch on a GUI button is ignored (only within its
     // texture), normalize gives ±1 and 0 at rest.
     [Fact]
@@ -185,7 +185,7 @@ public class HudTests : SceneTest
         Assert.True(left.IsFingerDown());
     }
 
-    // Job 33: the goal reached pauses on the grade; Next resumes and announces the next goal; the
+    // The goal reached pauses on the grade; Next resumes and announces the next goal; the
     // scores are posted on each ON_SHOW_REWARD, goal reached or not.
     [Fact]
     public async System.Threading.Tasks.Task RewardPausesOnTheGradeNextAnnouncesTheNextGoalAndScoresArePosted()
@@ -223,7 +223,7 @@ public class HudTests : SceneTest
         Assert.Contains("Zed", users);
     }
 
-    // Job 34: the lights go through their phases; level access sets the texture again.
+    // The lights go through their phases; level access sets the texture again.
     [Fact]
     public void LightsBlinkAndFlickerAndTheTextureIsSetAgainOnLevelAccess()
     {
@@ -257,7 +257,7 @@ public class HudTests : SceneTest
         Assert.Same(chosen, skin.mainTexture);
     }
 
-    // Job 34: AutoDestroy and DeleteOnMobile remove their object after their time, Clear its
+    // AutoDestroy and DeleteOnMobile remove their object after their time, Clear its
     // children; FollowObjectXZ takes its target's x and z.
     [Fact]
     public void TimedRemovalsClearAndFollowingOnXZ()
@@ -285,7 +285,7 @@ public class HudTests : SceneTest
         Assert.False(mobile);
     }
 
-    // Job 36: the adapted window function calls the callable.
+    // The adapted window function calls the callable.
     [Fact]
     public void WindowFunctionAdapterCallsTheCallable()
     {

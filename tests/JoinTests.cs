@@ -21,7 +21,7 @@ public class JoinTests : SceneTest
         return gun;
     }
 
-    // Job 7: the quit button quits.
+    // The quit button quits.
     [Fact]
     public void QuitButtonQuits()
     {
@@ -32,7 +32,7 @@ public class JoinTests : SceneTest
         Assert.True(Application.isQuit);
     }
 
-    // Job 21: the menu button pauses the game; End the game resumes it, shows the level end and
+    // The menu button pauses the game; End the game resumes it, shows the level end and
     // stops the joystick.
     [Fact]
     public void PauseThenEndTheGameShowsTheLevelEnd()
@@ -55,7 +55,7 @@ public class JoinTests : SceneTest
         Assert.False(stick.gameObject.activeSelf);
     }
 
-    // Job 21: paused, the countdown holds and the zombies' animations stop; Restart fades from the
+    // Paused, the countdown holds and the zombies' animations stop; Restart fades from the
     // paused game and loads the level again, with a new game.
     [Fact]
     public void PauseHoldsTheCountdownAndZombiesAndRestartLoadsTheLevelAnew()
@@ -92,7 +92,7 @@ public class JoinTests : SceneTest
         Assert.Equal((0, false), (ApplicationModel.PLAYER_KILLS_COUNT, ApplicationModel.IS_PAUSED));
     }
 
-    // Jobs 14 and 23: the machine gun's ray on a zombie's head kills it; the kill and the
+    // The machine gun's ray on a zombie's head kills it; the kill and the
     // headshot are counted and shown.
     [Fact]
     public void MachineGunHeadshotKillsTheZombieAndCountsIt()
@@ -120,7 +120,7 @@ public class JoinTests : SceneTest
         Assert.Equal(1, PlayerStats.instance.totalHeadshots);
     }
 
-    // Job 13: an explosion near the player lowers the health bar and raises the blood overlay;
+    // An explosion near the player lowers the health bar and raises the blood overlay;
     // enough damage ends the game.
     [Fact]
     public void ExplosionHurtsThePlayerUntilTheGameEnds()
@@ -148,7 +148,7 @@ public class JoinTests : SceneTest
         Assert.True(Shows(I18n.Get("btExitTheGame")));
     }
 
-    // Job 19: a touch held on the fire button fires the machine gun at its own rate.
+    // A touch held on the fire button fires the machine gun at its own rate.
     [Fact]
     public void HeldFireButtonFiresAtTheGunsRate()
     {
@@ -166,7 +166,7 @@ public class JoinTests : SceneTest
         Assert.Equal(40 - gun.audio.played.Count, gun.GetBulletsLeft());
     }
 
-    // Job 20: a tap on the slow-motion button slows time and sounds for 3 s, then they come back.
+    // A tap on the slow-motion button slows time and sounds for 3 s, then they come back.
     [Fact]
     public void SlowDownButtonSlowsTimeForAWhile()
     {
@@ -187,7 +187,7 @@ public class JoinTests : SceneTest
         Assert.Equal(1, iTween.SOUND_PITCH);
     }
 
-    // Job 1: with no saved name the prompt blocks the menu; an empty name shows the error, a
+    // With no saved name the prompt blocks the menu; an empty name shows the error, a
     // typed one is saved and frees the menu.
     [Fact]
     public void UsernamePromptNeedsANameThenFreesTheMenu()
@@ -215,7 +215,7 @@ public class JoinTests : SceneTest
         Assert.True(Application.isQuit);
     }
 
-    // Job 4: a music volume set in the options reaches the music while open and is kept on OK; a
+    // A music volume set in the options reaches the music while open and is kept on OK; a
     // new menu's music and sounds start at the volumes kept.
     [Fact]
     public void OptionsMusicVolumeReachesTheMusicAndIsKept()

@@ -32,7 +32,7 @@ public class MenuTests : SceneTest
 
     static float Y(string text) { return Drawn(text).rect.y; }
 
-    // Job 2: Play on level 0 sets the game id, zooms the camera, removes the menus, fades and
+    // Play on level 0 sets the game id, zooms the camera, removes the menus, fades and
     // loads the level's scene.
     [Fact]
     public void LevelSelectPlaysLevelZeroThroughZoomFadeAndLoad()
@@ -62,7 +62,7 @@ public class MenuTests : SceneTest
         Assert.Equal(LevelModel.LEVELS_SCENES[0], built);
     }
 
-    // Job 2: a locked level shows its prices and Buy opens the store; Back and Escape close; each
+    // A locked level shows its prices and Buy opens the store; Back and Escape close; each
     // level has its own 920 px page.
     [Fact]
     public void LockedLevelBuyOpensTheStoreAndBackOrEscapeClose()
@@ -100,7 +100,7 @@ public class MenuTests : SceneTest
         Assert.False(levels.gameObject.activeSelf);
     }
 
-    // Job 3: the store lists its items, sells for points, cancels when too few, offers Tapjoy,
+    // The store lists its items, sells for points, cancels when too few, offers Tapjoy,
     // scrolls by drag and flick, and OK and Escape close it.
     [Fact]
     public void StoreListsSellsForPointsScrollsAndCloses()
@@ -157,7 +157,7 @@ public class MenuTests : SceneTest
         Assert.False(ApplicationModel.POPUP_MODE);
     }
 
-    // Job 6: the greetings show the credits and the website button; OK and Escape close.
+    // The greetings show the credits and the website button; OK and Escape close.
     [Fact]
     public void GreetingsShowCreditsOpenTheWebsiteAndClose()
     {
@@ -181,7 +181,7 @@ public class MenuTests : SceneTest
         Assert.False(Shows("GREETINGS"));
     }
 
-    // Job 8: the bar draws the lifetime totals, hides under a popup and asks for a review.
+    // The bar draws the lifetime totals, hides under a popup and asks for a review.
     [Fact]
     public void StatsBarShowsLifetimeTotalsHidesUnderPopupsAndAsksForReview()
     {
@@ -202,7 +202,7 @@ public class MenuTests : SceneTest
         Assert.Empty(Engine.Drawn);
     }
 
-    // Job 10: a touch on a 3D menu button in front of the camera clicks it; one beside it doesn't.
+    // A touch on a 3D menu button in front of the camera clicks it; one beside it doesn't.
     [Fact]
     public void TouchOnA3DMenuButtonClicksIt()
     {
@@ -219,7 +219,7 @@ public class MenuTests : SceneTest
         Assert.True(Shows("GREETINGS"));
     }
 
-    // Job 11: the logo movie draws blood/40001..40025 in a loop, one frame each 0.1 s.
+    // The logo movie draws blood/40001..40025 in a loop, one frame each 0.1 s.
     [Fact]
     public void LogoMovieLoopsItsFramesEveryTenthOfASecond()
     {

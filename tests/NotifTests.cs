@@ -4,7 +4,7 @@ using Xunit;
 
 public class NotifTests : SceneTest
 {
-    // Job 35: a handler named after the notification gets its data; removal and a destroyed
+    // A handler named after the notification gets its data; removal and a destroyed
     // observer stop the delivery.
     [Fact]
     public void DispatchesByNameWithDataAndDropsRemovedAndDestroyedObservers()

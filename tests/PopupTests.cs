@@ -3,7 +3,7 @@ using Xunit;
 
 public class PopupTests : SceneTest
 {
-    // Job 9: while a popup is open, a menu button and a touch button ignore input.
+    // While a popup is open, a menu button and a touch button ignore input.
     [Fact]
     public void AnOpenPopupMakesMenuButtonsAndTouchButtonsIgnoreInput()
     {

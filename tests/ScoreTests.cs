@@ -22,7 +22,7 @@ public class ScoreTests : SceneTest
         request.MoveNext();
     }
 
-    // Job 5: the menu's scores button opens the users' table, fetched from the server on opening,
+    // The menu's scores button opens the users' table, fetched from the server on opening,
     // in columns; OK closes it.
     [Fact]
     public void TheScoresButtonShowsTheUsersPostedToTheServer()
@@ -50,7 +50,7 @@ public class ScoreTests : SceneTest
         }
     }
 
-    // Job 32: the game's end posts the game's figures and the user's totals, and shows the level's
+    // The game's end posts the game's figures and the user's totals, and shows the level's
     // table as the server answers it, with the game just played, never the last table fetched.
     [Fact]
     public void TheLevelEndPostsTheGameAndShowsTheLevelsTable()
