@@ -261,7 +261,7 @@ public class MyJoystick : MonoBehaviour
 			// deadRects are in GUI coordinates, so the touch y is flipped first.
 			p.y = Screen.height - p.y;
 			foreach (Rect deadRect in MyJoystickModel.deadRects) {
-				if (deadRect != null && deadRect.Contains(p))
+				if (deadRect.Contains(p))
 				{
 					return true;
 				}

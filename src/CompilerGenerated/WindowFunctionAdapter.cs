@@ -1,7 +1,7 @@
 namespace CompilerGenerated {
     [System.Serializable]
     internal sealed class WindowFunctionAdapter {
-        protected Callable callable;
+        private Callable callable;
         public WindowFunctionAdapter(Callable from) {
             this.callable = from;
         }
